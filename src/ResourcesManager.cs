@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class ResourcesManager{
+	
+	public ResourcesManager()
+	{
+		
+	}
+	
+	public static Object LoadAndInstantiate(string path)
+	{
+		Object resObj = ResourcesManager.Load(path);
+		if(resObj != null)
+		{
+			// A texture is returned as the loaded asset. Other assets are instantiated, and null
+			// comes back when nothing loads.
+			if(resObj is Texture)
+			{
+				return resObj;
+			}
+			
+			Object instance = GameObject.Instantiate(resObj);
+			return instance;
+			
+		}
+
+		return null;
+	}
+	
+	public static Object Load(string path)
+	{
+		Object resObj = null;
+		resObj = Resources.Load(path);
+		return resObj;
+	}
+	
+	public static Object LoadAnimation(string path)
+	{
+		Object resObj = null;
+		resObj = Resources.Load(path);
+		return resObj;
+	}
+}
