@@ -4,21 +4,33 @@ public class CreditsRootLogic : UIBase<CreditsRootLogic>
 {
     public UILabel GoldLabel;
 
+    /// <summary>
+    /// 重置界面
+    /// </summary>
     public void Reset()
     {
+        OnShowAction();
         GoldLabel.text = PlayerData.Gold.ToString();
     }
 
     /// <summary>
-    /// The settings panel is opened, and reset in its callback, before credits closes.
+    /// 按下退出按钮
     /// </summary>
     public void OnClickCloseBtn()
     {
-        SingletonUnity<UIManager>.Instance.ShowUI(UIInfo.SettingRoot, delegate(bool a, object b)
+        // Settings opens only after the credits close tweens finish.
+        CloseUI(UIInfo.CreditsRoot, ()=>
         {
-            SingletonUnity<SettingRoot>.Instance.Reset();
-        }, null);
+            // 打开设置界面
+            SingletonUnity<UIManager>.Instance.ShowUI(UIInfo.SettingRoot, OpenSettingDelegate);
+        });
+    }
 
-        SingletonUnity<UIManager>.Instance.CloseUI(UIInfo.CreditsRoot);
+    /// <summary>
+    /// Matches the ShowUI callback signature; both arguments are ignored.
+    /// </summary>
+    void OpenSettingDelegate (bool TweenIsNew, object obj)
+    {
+        SingletonUnity<SettingRoot>.Instance.Reset();
     }
 }

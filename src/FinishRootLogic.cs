@@ -297,7 +297,7 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 
 
 				} else {
-					if (GameManager.CurGameType == GAME_TYPE.RUN && mIsNewRecord) {
+					if (GameManager.CurGameType == GAME_TYPE.ENDLESS && mIsNewRecord) {
 						recordTimeCount += Time.deltaTime;
 						if (recordTimeCount > recordInterval) {
 							recordTimeCount -= recordInterval;

@@ -20,7 +20,7 @@ public class FollowCam : MonoBehaviour
     private float mXPercent;
 
 
-    public void UpdatePos(Vector3 playerPos,float xPercent,int lerpTarget)
+    public void UpdatePos(Vector3 playerPos,float xPercent = 0,int lerpTarget = 0)
     {        
         mPlayerPos = playerPos;
         mXPercent = xPercent;

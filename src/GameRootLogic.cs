@@ -174,7 +174,7 @@ public class GameRootLogic : UIBase<GameRootLogic>
     /// <summary>
     /// Restarts the tip tweens on every call, so a new tip replaces the one still playing.
     /// </summary>
-    public void ShowTip(TIP_TYPE type, int val, int comboVal)
+    public void ShowTip(TIP_TYPE type, int val, int comboVal = 0)
     {
         for (int i = 0; i < TipTweenList.Count; ++i)
         {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameDefine;
+using static GameDefine;
 /// <summary>
 /// Pause screen. Sound is muted while it is open and restored on any close, but only if music was
 /// enabled in settings.

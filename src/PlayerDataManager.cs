@@ -872,7 +872,7 @@ public class PlayerDataManager {
         get { return mTaskDataList; }
     }
 
-    public void AddTempTaskVal(int type,int addVal)
+    public void AddTempTaskVal(int type,int addVal = 1)
     {
         TaskValList[type] += addVal;
     }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameDefine;
+using static GameDefine;
 
 /// <summary>
 /// One row in the daily quest list. Both dictionaries must contain the task id, or indexing throws.

@@ -117,7 +117,7 @@ public class UIBase<T> : SingletonUnity<T> where T:SingletonUnity<T>
 		}
 	}
 
-	public virtual void CloseUI(UIPathData info, GameDefine.NoParamFunc onFinish)
+	public virtual void CloseUI(UIPathData info, GameDefine.NoParamFunc onFinish = null)
 	{
 		isLockEscape = true;
 		// Only one close callback is kept; a second call replaces the first.

@@ -1,0 +1,74 @@
+// Replacement for vp_Timer: In(delay, callback[, handle]) runs the callback after delay seconds of game time (paused by timeScale 0).
+using System.Collections.Generic;
+using UnityEngine;
+
+// The component lives on a hidden "Timers" GameObject (DontDestroyOnLoad) and fires due events in Update.
+public class vp_Timer : MonoBehaviour
+{
+    public delegate void Callback();
+
+    public class Handle
+    {
+        internal Event evt;
+
+        public bool Active { get { return evt != null && !evt.done; } }
+
+        public void Cancel()
+        {
+            if (evt != null) evt.done = true;
+            evt = null;
+        }
+    }
+
+    internal class Event
+    {
+        public float due;
+        public Callback callback;
+        public Handle handle;
+        public bool done;
+    }
+
+    static readonly List<Event> events = new List<Event>();
+    static float now;                      // game seconds counted by the driver
+    static vp_Timer driver;
+
+    public static void In(float delay, Callback callback, Handle timerHandle = null)
+    {
+        if (callback == null) return;
+        // Reusing a handle cancels the event it was tracking.
+        if (timerHandle != null) timerHandle.Cancel();
+        if (driver == null)
+        {
+            GameObject go = new GameObject("Timers");
+            Object.DontDestroyOnLoad(go);
+            driver = go.AddComponent<vp_Timer>();
+        }
+        Event e = new Event { due = now + Mathf.Max(0f, delay), callback = callback, handle = timerHandle };
+        if (timerHandle != null) timerHandle.evt = e;
+        events.Add(e);
+    }
+
+    public static void CancelAll()
+    {
+        foreach (Event e in events) e.done = true;
+        events.Clear();
+    }
+
+    void Update()
+    {
+        if (this != driver) return;
+        now += Time.deltaTime;
+        // Events scheduled while firing wait for a later frame.
+        foreach (Event e in events.ToArray())
+        {
+            if (e.done || e.due > now) continue;
+            e.done = true;
+            if (e.handle != null && e.handle.evt == e) e.handle.evt = null;
+            // A callback whose owner object has been destroyed is dropped.
+            Object owner = e.callback.Target as Object;
+            if (e.callback.Target is Object && owner == null) continue;
+            e.callback();
+        }
+        events.RemoveAll(e => e.done);
+    }
+}
