@@ -179,7 +179,7 @@ public class GameHost
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	// Each active screen with its active labels and buttons, then the game state, player, score, gold.
+	// Each active screen with its active labels and buttons (UIButton, UIToggle, UIEventListener), then the game state, player, score, gold.
 	string ShowScreen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -221,6 +221,8 @@ public class GameHost
 		UIButton button = t.GetComponent<UIButton>();
 		if (button != null)
 			buttons.Add(button.isEnabled ? path : path + " (disabled)");
+		else if (t.GetComponent<UIToggle>() != null || t.GetComponent<UIEventListener>() != null)
+			buttons.Add(path);
 		for (int i = 0; i < t.childCount; i++)
 		{
 			Transform child = t.GetChild(i);

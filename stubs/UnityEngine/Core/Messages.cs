@@ -26,14 +26,14 @@ namespace UnityEngine
             if (s_Tables.TryGetValue(t, out table)) return table;
             table = new Table
             {
-                Awake = FindMethod(t, "Awake", false),
-                OnEnable = FindMethod(t, "OnEnable", false),
-                OnDisable = FindMethod(t, "OnDisable", false),
-                Start = FindMethod(t, "Start", false),
-                Update = FindMethod(t, "Update", false),
-                LateUpdate = FindMethod(t, "LateUpdate", false),
-                FixedUpdate = FindMethod(t, "FixedUpdate", false),
-                OnDestroy = FindMethod(t, "OnDestroy", false),
+                Awake = Parameterless(t, "Awake"),
+                OnEnable = Parameterless(t, "OnEnable"),
+                OnDisable = Parameterless(t, "OnDisable"),
+                Start = Parameterless(t, "Start"),
+                Update = Parameterless(t, "Update"),
+                LateUpdate = Parameterless(t, "LateUpdate"),
+                FixedUpdate = Parameterless(t, "FixedUpdate"),
+                OnDestroy = Parameterless(t, "OnDestroy"),
             };
             s_Tables[t] = table;
             return table;
@@ -61,6 +61,12 @@ namespace UnityEngine
             }
             s_Candidates[(t, name)] = found;
             return found;
+        }
+
+        static MethodInfo Parameterless(Type t, string name)
+        {
+            foreach (MethodInfo m in Candidates(t, name)) if (s_ParamType[m] == null) return m;
+            return null;
         }
 
         // The method a message of that name calls: with an argument the one-parameter form that
@@ -108,7 +114,7 @@ namespace UnityEngine
         // No receiver is not an error.
         internal static void Send(GameObject go, string name, object arg, bool hasArg)
         {
-            if ((object)go == null || !go.activeInHierarchy) return;
+            if ((object)go == null || go.m_IsAsset || !go.activeInHierarchy) return;
             foreach (Component c in go.m_Components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;

@@ -154,7 +154,8 @@ namespace UnityEngine
 
         static FieldInfo FindField(Type t, string name)
         {
-            foreach (FieldInfo f in SerializedCopy.SerializedFields(t)) if (f.Name == name) return f;
+            FieldInfo[] fields = SerializedCopy.SerializedFields(t);
+            for (int i = fields.Length - 1; i >= 0; i--) if (fields[i].Name == name) return fields[i];
             return null;
         }
 
@@ -336,7 +337,14 @@ namespace UnityEngine
             return go;
         }
 
-        static bool IsConcreteEngineType(Type t) { return t.Assembly == SerializedCopy.EngineAssembly && !t.IsAbstract; }
+        // Renderer and Collider count as abstract, as in Unity.
+        static bool IsConcrete(Type t)
+        {
+            return !t.IsAbstract && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour)
+                && t != typeof(Renderer) && t != typeof(Collider);
+        }
+
+        static bool IsConcreteEngineType(Type t) { return t.Assembly == SerializedCopy.EngineAssembly && IsConcrete(t); }
 
         // One element of a {"count": N} list.
         static object Placeholder(Type elem, string name, Component owner, Context ctx)
@@ -345,7 +353,7 @@ namespace UnityEngine
             if (elem == typeof(Transform)) return BlankChild(owner, name).transform;
             if (typeof(Component).IsAssignableFrom(elem))
             {
-                if (elem.IsAbstract) return null;
+                if (!IsConcrete(elem)) return null;
                 return AddPlaceholderComponent(BlankChild(owner, name), elem, ctx);
             }
             if (typeof(Object).IsAssignableFrom(elem)) return elem.IsAbstract ? null : SerializedCopy.CreateBlankAsset(elem, name);
