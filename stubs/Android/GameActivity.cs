@@ -49,7 +49,9 @@ namespace com.unity3d.player
 		{
 			DateTime last; int days;
 			ReadBonus(out last, out days);
-			return last >= DateTime.Today.AddDays(-1) ? days : 0;
+			// Days of the run claimed before today: today's slot, which the screen marks claimed.
+			if (last == DateTime.Today) return days - 1;
+			return last == DateTime.Today.AddDays(-1) ? days : 0;
 		}
 
 		public void setBonusDay()

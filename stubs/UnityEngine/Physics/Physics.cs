@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Physics (gravity, raycasts against box colliders, trigger enter/exit), Ray, RaycastHit.
+// Stand-in for the Unity engine: Physics (gravity, a sphere kept out of solid boxes, raycasts against box colliders, trigger enter/exit), Ray, RaycastHit.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -125,7 +125,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One physics step, run by the engine loop after each FixedUpdate: gravity and velocity
-        /// move the non-kinematic Rigidbodies, then trigger overlaps are compared with the last step
+        /// move the non-kinematic Rigidbodies (pushed out of solid boxes), then trigger overlaps are compared with the last step
         /// and OnTriggerEnter/OnTriggerExit are sent to both objects. A pair whose object was
         /// destroyed or deactivated, or whose collider was disabled, is dropped without a message.
         /// </summary>
@@ -136,8 +136,30 @@ namespace UnityEngine
                 if (rb == null || rb.isKinematic || !rb.gameObject.activeInHierarchy) continue;
                 if (rb.useGravity) rb.velocity += s_Gravity * dt;
                 rb.transform.position += rb.velocity * dt;
+                Collide(rb);
             }
             DetectTriggers();
+        }
+
+        // The one contact the game rests on: a body's sphere is pushed out of solid (non-trigger)
+        // boxes and loses its velocity into them, so the ball rides a board instead of sinking.
+        static void Collide(Rigidbody rb)
+        {
+            SphereCollider sc = rb.GetComponent<SphereCollider>();
+            if (sc == null || !sc.IsLive || sc.isTrigger) return;
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                if (!box.IsLive || box.isTrigger || ReferenceEquals(box.gameObject, rb.gameObject)) continue;
+                Vector3 c = sc.WorldCenter, d = c - box.ClosestPoint(c);
+                float r = sc.WorldRadius;
+                if (d.sqrMagnitude >= r * r) continue;
+                Vector3 n, wc, h; Vector3[] ax; float push;
+                if (d.sqrMagnitude > 1e-8f) { n = d.normalized; push = r - d.magnitude; }
+                else { box.GetWorldBox(out wc, out ax, out h); n = ax[1]; push = r + h.y - Vector3.Dot(c - wc, ax[1]); }
+                rb.transform.position += n * push;
+                float vn = Vector3.Dot(rb.velocity, n);
+                if (vn < 0f) rb.velocity -= n * vn;
+            }
         }
 
         static void DetectTriggers()
