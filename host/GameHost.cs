@@ -13,7 +13,7 @@ public class GameHost
 	// The scene's root objects in the order they must wake.
 	public static readonly string[] ScenePrefabs = {
 		"Scene/ConfigItem", "Scene/Platform", "Scene/SoundManager", "Scene/GameManager",
-		"Scene/UIManager", "Scene/Camera", "Scene/SceneManager" };
+		"Scene/UIManager", "Scene/SceneManager" };
 
 	public readonly List<GameObject> Roots = new List<GameObject>();
 	public bool Finished { get; private set; }
@@ -60,11 +60,17 @@ public class GameHost
 		else
 			Input.ClearTouch();
 		EngineLoop.Frame(FrameTime);
+		// Application.Quit from the game (the exit prompt's Yes) ends the app as on the phone.
+		if (Application.QuitRequested && !Finished)
+		{
+			EngineLoop.Quit();
+			Finished = true;
+		}
 	}
 
 	public void Frames(int count)
 	{
-		for (int i = 0; i < count; i++) Frame();
+		for (int i = 0; i < count && !Finished; i++) Frame();
 	}
 
 	// Runs one command line; returns what the host prints for it ("" for nothing).

@@ -90,6 +90,8 @@ public class FakeRankingCtl : MonoBehaviour
                     this.mRankValList[i].Name = this.mPlayerName;
                 }
             }
+            // The player's row is loaded back from "RankData", so the new name is saved there too.
+            this.SaveRankData();
         }
     }
     public int RewardIndex

@@ -739,6 +739,7 @@ public class LotteryRootLogic : UIBase<LotteryRootLogic>
         if (PlayerData.Gold < 200)
             return;
 
+        isCostGold = true;
         mTargetGoldNum = PlayerData.Gold - 200;
         mGoldTimeCount = 0f;
 
@@ -794,6 +795,7 @@ public class LotteryRootLogic : UIBase<LotteryRootLogic>
         if (PlayerData.Gold < 400)
             return;
 
+        isCostGold = true;
         mTargetGoldNum = PlayerData.Gold - 400;
         mGoldTimeCount = 0f;
 

@@ -7,7 +7,9 @@ public class RateRootLogic : UIBase<RateRootLogic>
         OnShowAction(false, null);
     }
     public void OnClickRateBtn() {
-        // Setting WinTimes to 999 marks the player as having rated the app.
+        // Setting WinTimes to 999 marks the player as having rated the app; the count in memory
+        // too, or the next win saves it back over the mark.
+        PlayerData.WinTimes = 999;
         PlayerPrefs.SetInt("WinTimes", 999);
         Platform.rating();
         OnClickBackBtn();

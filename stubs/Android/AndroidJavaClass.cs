@@ -9,7 +9,8 @@ namespace UnityEngine
 	{
 		public AndroidJavaClass(string className) : base(null)
 		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			// The assemblies loaded beside this one, so a copy of the game loaded on its own finds its own activity.
+			foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(AndroidJavaClass).Assembly).Assemblies)
 			{
 				type = a.GetType(className);
 				if (type != null) return;
