@@ -74,10 +74,10 @@ public class MenuTests
 	[Fact]
 	public void PauseStopsTimeAndMusicAndTheBackKeyResumesThroughTheTutorialTap()
 	{
-		Isolated.Run("MenuTests", "PauseAndResume", NewGame().Prefs);
+		Assert.Contains("[Game]", (string)Isolated.Run("MenuTests", "PauseAndResume", NewGame().Prefs));
 	}
 
-	public static void PauseAndResume(string prefs)
+	public static string PauseAndResume(string prefs)
 	{
 		GameHost host = new GameHost(prefs, 7);
 		host.Start();
@@ -103,10 +103,10 @@ public class MenuTests
 		Assert.Equal(0f, Time.timeScale);
 		host.Run("tap TutorialUI/BottomBtn");
 		host.Run("wait 0.5");
-		Assert.Contains("[Game]", host.Run("screen"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(music.isPlaying);
 		Assert.True(ball.position.z > z);
+		return host.Run("screen");
 	}
 
 	[Fact]
@@ -154,10 +154,10 @@ public class MenuTests
 	[Fact]
 	public void TheGiftTimerCountsDownToReady()
 	{
-		Isolated.Run("MenuTests", "GiftCountdown", NewGame().Prefs);
+		Assert.Contains("\"READY!\"", (string)Isolated.Run("MenuTests", "GiftCountdown", NewGame().Prefs));
 	}
 
-	public static void GiftCountdown(string prefs)
+	public static string GiftCountdown(string prefs)
 	{
 		SetPrefs(prefs, ("GiftTime", (Now - 297).ToString()), ("FreeGiftDay", Today), ("FreeGiftDayCount", 0));
 		GameHost host = new GameHost(prefs, 7);
@@ -166,7 +166,7 @@ public class MenuTests
 		Assert.Matches("\"00:0[123]\"", host.Run("screen"));
 		Thread.Sleep(3200);
 		host.Run("wait 1");
-		Assert.Contains("\"READY!\"", host.Run("screen"));
+		return host.Run("screen");
 	}
 
 	[Fact]
@@ -217,10 +217,10 @@ public class MenuTests
 	[Fact]
 	public void TheMusicSwitchStopsAndRestartsTheMusic()
 	{
-		Isolated.Run("MenuTests", "MusicSwitch", NewGame().Prefs);
+		Assert.Contains("\"MUSIC ON\"", (string)Isolated.Run("MenuTests", "MusicSwitch", NewGame().Prefs));
 	}
 
-	public static void MusicSwitch(string prefs)
+	public static string MusicSwitch(string prefs)
 	{
 		GameHost host = new GameHost(prefs, 7);
 		host.Start();
@@ -233,6 +233,7 @@ public class MenuTests
 		host.Run("tap Setting/MusicBtn");
 		Assert.True(music.isPlaying);
 		Assert.True(SoundManager.Instance.EnableSFX);
+		return host.Run("screen");
 	}
 
 	[Fact]
@@ -285,11 +286,11 @@ public class MenuTests
 	{
 		GameRun game = new GameRun();
 		SetPrefs(game.Prefs, ("WinTimes", 2));
-		Isolated.Run("MenuTests", "WinAndRate", game.Prefs);
+		Assert.Contains("level: 3", (string)Isolated.Run("MenuTests", "WinAndRate", game.Prefs));
 		Assert.Equal("1000", game.Pref("WinTimes"));
 	}
 
-	public static void WinAndRate(string prefs)
+	public static string WinAndRate(string prefs)
 	{
 		GameHost host = new GameHost(prefs, 7);
 		host.Start();
@@ -321,36 +322,37 @@ public class MenuTests
 		host.Run("tap Get/OkBtnRoot/OkBtn");
 		host.Run("wait 1");
 		host.Run("tap MainRoot/BottomStartBtn");
-		host.Run("wait 1");
 		SteerRound(host);
-		Assert.Contains("level: 3", host.Run("screen"));
+		string won = host.Run("screen");
 		host.Run("quit");
+		return won;
 	}
 
-	// Holds the finger over the next solid board ahead of and below the ball until the round ends.
+	// Moves the finger each frame to keep the ball over the next board ahead until the round ends;
+	// a fall short of the finish is revived by video and played on.
 	static void SteerRound(GameHost host)
 	{
-		host.Run("touch 360");
 		Transform ball = SceneManager.Instance.Player2.transform;
-		BoardLineManager boards = SingletonUnity<BoardLineManager>.Instance;
-		for (int i = 0; i < 60 * 60 && SceneManager.Instance.CurGameState <= GAME_STATE.GAME; i++)
+		for (int tries = 0; tries < 3; tries++)
 		{
-			Vector3 p = ball.position;
-			float x = p.x, end = float.MaxValue;
-			foreach (BlockRoot block in boards.BlockPoolGroup.EnableList)
-				foreach (BoxCollider c in block.GetComponentsInChildren<BoxCollider>())
-				{
-					if (!c.enabled || c.isTrigger || !c.gameObject.activeInHierarchy || c.transform.position.y >= p.y) continue;
-					float z = c.transform.position.z + c.size.z * c.transform.lossyScale.z / 2;
-					if (z > p.z + 1 && (z < end - 1 || (z < end + 1 && Mathf.Abs(c.transform.position.x - p.x) < Mathf.Abs(x - p.x))))
-					{
-						end = z;
-						x = c.transform.position.x;
-					}
-				}
-			host.Run("touch " + Mathf.RoundToInt(360 + 48 * x));
+			host.Run("touch 360");
+			float baseX = ball.position.x;
+			for (int i = 0; i < 60 * 60 && SceneManager.Instance.CurGameState <= GAME_STATE.GAME; i++)
+			{
+				Vector3 p = ball.position;
+				BlockRoot next = null;
+				foreach (BlockRoot b in UnityEngine.Object.FindObjectsOfType<BlockRoot>())
+					if (b.transform.position.z > p.z - 2f && (next == null || b.transform.position.z < next.transform.position.z))
+						next = b;
+				host.Run("touch " + Mathf.RoundToInt(360 + 48 * ((next != null ? next.transform.position.x : p.x) - baseX)));
+			}
+			host.Run("release");
+			host.Run("wait 2");
+			if (!host.Run("screen").Contains("Continue/AdsBtn")) break;
+			host.Run("tap Continue/AdsBtn");
+			host.Run("wait 2");
+			host.Run("tap TutorialUI/BottomBtn");
 		}
-		host.Run("release");
-		host.Run("wait 3");
+		host.Run("wait 2");
 	}
 }

@@ -16,11 +16,10 @@ public class PlayTests
 	// ---- in-process plays (run through Isolated, so each starts with fresh statics) ----
 
 	// A host on these prefs, started, with start and the tutorial tapped.
-	static GameHost Begin(string prefs, params string[] before)
+	static GameHost Begin(string prefs)
 	{
 		GameHost host = new GameHost(prefs, 7);
 		host.Start();
-		foreach (string line in before) host.Run(line);
 		host.Run("tap MainRoot/BottomStartBtn");
 		host.Run("wait 1");
 		host.Run("tap TutorialUI/BottomBtn");
@@ -68,15 +67,11 @@ public class PlayTests
 	{
 		GameHost host = Begin(prefs);
 		PlayerDataManager data = GameManager.Instance.PlayerData;
-		int gold = data.Gold, riding = 0, lowest = 0;
+		int gold = data.Gold, riding = 0;
 		RaycastHit hit;
 		Steer(host, OntoBoards, () => Over() || (data.TaskValList[0] > 0 && data.TaskValList[2] > 0 && data.TaskValList[3] > 1 && data.Gold > gold), 60,
-			ball =>
-			{
-				// A ball riding a board sits on its floor box (0.5 / cos 39.8 above it on the slope).
-				if (Physics.Raycast(ball, Vector3.down, out hit, 1f, 1 << 9)) riding++;
-				lowest = Math.Min(lowest, (int)ball.y);
-			});
+			// A ball riding a board sits on its floor box (0.5 / cos 39.8 above it on the slope).
+			ball => { if (Physics.Raycast(ball, Vector3.down, out hit, 1f, 1 << 9)) riding++; });
 		Vector3 p = SceneManager.Instance.Player2.transform.position;
 		return new Dictionary<string, float> {
 			{ "playing", SceneManager.Instance.CurGameState == GAME_STATE.GAME ? 1 : 0 }, { "riding", riding }, { "perfect", data.TaskValList[3] },
@@ -260,6 +255,9 @@ public class PlayTests
 		Assert.Contains("\"NEXT\"", s[0]);
 		Assert.Contains("\"Lv.1\"", s[0]);
 		Assert.Contains("level: 2", s[0]);
+		// The passed-level task is done and its coins are counted into the gold shown.
+		Assert.Contains("\"1/1\"", s[0]);
+		Assert.Contains("\"" + Number(s[0], "gold") + "\"", s[0]);
 		// Level 2 is neither 3, 4 nor 1 or 6 past a ten: 50 gold, granted once.
 		Assert.Contains("[MainRoot]", s[1]);
 		Assert.Contains("\"LEVEL 02\"", s[1]);
@@ -291,8 +289,9 @@ public class PlayTests
 	public void TheFinishScreenShowsScoreRecordTasksAndCoinsThenGoesBackToTheMenu()
 	{
 		GameRun game = Saved("\"GameType\":0");
-		string[] s = Screens(game.Play(Cmds(StartAndFallOff, "wait 5", "tap Continue/NoThanksBtn", "wait 4", "screen",
-			"tap Finish/FinishBottomBtn", "wait 2", "screen")));
+		string output = game.Play(Cmds(StartAndFallOff, "wait 5", "tap Continue/NoThanksBtn", "wait 4", "screen",
+			"tap Finish/FinishBottomBtn", "wait 2", "screen"));
+		string[] s = Screens(output);
 		// The score shown is the round's score with the skin bonus; beating best 0 is a record.
 		int final = (int)Math.Floor(Number(s[0], "score") * 1.1);
 		Assert.Contains("[Finish]", s[0]);
@@ -304,6 +303,7 @@ public class PlayTests
 		Assert.Contains("\"" + Number(s[0], "gold") + "\"", s[0]);
 		Assert.Equal(final.ToString(), game.Pref("BestScores"));
 		// Under 30 s and 3 rounds no interstitial comes between it and the menu.
+		Assert.DoesNotContain("interstitial", output);
 		Assert.Contains("[MainRoot]", s[1]);
 		Assert.Contains("state: MENU", s[1]);
 	}
