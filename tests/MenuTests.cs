@@ -285,8 +285,9 @@ public class MenuTests
 	public void TheRatePromptComesAfterTheThirdWinAndRatingIsKept()
 	{
 		GameRun game = new GameRun();
-		SetPrefs(game.Prefs, ("WinTimes", 2));
-		Assert.Contains("level: 3", (string)Isolated.Run("MenuTests", "WinAndRate", game.Prefs));
+		SetPrefs(game.Prefs, ("WinTimes", 2), ("BestScores", 100000));
+		string won = (string)Isolated.Run("MenuTests", "WinAndRate", game.Prefs);
+		Assert.True(won.Contains("level: 3"), won);
 		Assert.Equal("1000", game.Pref("WinTimes"));
 	}
 
@@ -332,20 +333,9 @@ public class MenuTests
 	// a fall short of the finish is revived by video and played on.
 	static void SteerRound(GameHost host)
 	{
-		Transform ball = SceneManager.Instance.Player2.transform;
 		for (int tries = 0; tries < 3; tries++)
 		{
-			host.Run("touch 360");
-			float baseX = ball.position.x;
-			for (int i = 0; i < 60 * 60 && SceneManager.Instance.CurGameState <= GAME_STATE.GAME; i++)
-			{
-				Vector3 p = ball.position;
-				BlockRoot next = null;
-				foreach (BlockRoot b in UnityEngine.Object.FindObjectsOfType<BlockRoot>())
-					if (b.transform.position.z > p.z - 2f && (next == null || b.transform.position.z < next.transform.position.z))
-						next = b;
-				host.Run("touch " + Mathf.RoundToInt(360 + 48 * ((next != null ? next.transform.position.x : p.x) - baseX)));
-			}
+			PlayTests.Steer(host, PlayTests.OntoBoards, PlayTests.Over, 120);
 			host.Run("release");
 			host.Run("wait 2");
 			if (!host.Run("screen").Contains("Continue/AdsBtn")) break;

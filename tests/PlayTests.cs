@@ -38,7 +38,7 @@ public class PlayTests
 
 	// Puts a finger down and moves it every frame so the ball heads for target(ball, next board),
 	// until done() or for at most the given seconds. Calls each(ball) once a frame.
-	static void Steer(GameHost host, Func<Vector3, BlockRoot, float> target, Func<bool> done, float seconds, Action<Vector3> each = null)
+	internal static void Steer(GameHost host, Func<Vector3, BlockRoot, float> target, Func<bool> done, float seconds, Action<Vector3> each = null)
 	{
 		host.Run("release");
 		host.Run("touch 360");
@@ -54,9 +54,9 @@ public class PlayTests
 		}
 	}
 
-	static float OntoBoards(Vector3 ball, BlockRoot next) { return next != null ? next.transform.position.x : ball.x; }
+	internal static float OntoBoards(Vector3 ball, BlockRoot next) { return next != null ? next.transform.position.x : ball.x; }
 	static float AwayFromBoards(Vector3 ball, BlockRoot next) { return next != null && next.transform.position.x > 0 ? -13f : 13f; }
-	static bool Over() { return SceneManager.Instance.CurGameState > GAME_STATE.GAME; }
+	internal static bool Over() { return SceneManager.Instance.CurGameState > GAME_STATE.GAME; }
 
 	/// <summary>
 	/// Plays a level-1 round, steering onto the boards until the ball has landed in the centre,

@@ -9,7 +9,7 @@ using Xunit;
 /// </summary>
 public class ShopTests
 {
-	// One round of level 1: start, the tutorial tap, fall off, leave the finish screen.
+	// One round past level 1 (no free revive): start, the tutorial tap, fall off, the continue countdown, leave the finish screen.
 	static readonly string[] Round = { "tap MainRoot/BottomStartBtn", "wait 2", "tap TutorialUI/BottomBtn", "wait 20", "tap Finish/FinishBottomBtn", "wait 2" };
 
 	// A game whose saved prefs start with these ints/strings, and whose daily bonus is already taken today.
@@ -68,7 +68,7 @@ public class ShopTests
 	public void RewardScreenBuyOfferCostsItsPriceOrAVideoWhenGoldIsShort()
 	{
 		// After the second round the menu offers an item for gold.
-		GameRun rich = NewGame();
+		GameRun rich = NewGame("{\"ints\":{\"Level\":2,\"BestScores\":100000}}");
 		string[] s = Screens(rich.Play(Cmds(Round, Round, "screen", "tap Get/BuyBtnRoot/BuyBtn", "wait 2.5", "screen",
 			"tap Get/OkBtnRoot/OkBtn", "wait 1")));
 		string offer = s[s.Length - 2], bought = s[s.Length - 1];
@@ -83,7 +83,7 @@ public class ShopTests
 		Assert.Equal(Gold(bought).ToString(), rich.Pref("Gold"));
 
 		// Too little gold: no buy button, the video gives the item and the gold stays.
-		GameRun poor = NewGame("{\"ints\":{\"Gold\":100}}");
+		GameRun poor = NewGame("{\"ints\":{\"Gold\":100,\"Level\":2,\"BestScores\":100000}}");
 		s = Screens(poor.Play(Cmds(Round, Round, "screen", "tap Get/BuyBtnRoot/BuyBtn", "tap Get/AdsBtnRoot/AdsBtn", "wait 2.5", "screen")));
 		offer = s[s.Length - 2];
 		bought = s[s.Length - 1];
@@ -97,7 +97,7 @@ public class ShopTests
 	[Fact]
 	public void ShopListsOwnedSkinsOnBothPagesAndEquipsTheTappedOne()
 	{
-		GameRun game = NewGame("{\"strings\":{\"Items\":\"1_1001_502_1503\"}}");
+		GameRun game = NewGame("{\"ints\":{\"Level\":2},\"strings\":{\"Items\":\"1_1001_502_1503\"}}");
 		string output = game.Play(Cmds("tap MainRoot/ShopBtn", "wait 1", "screen", "tap Shop/TableRoot/02", "wait 1",
 			"tap Shop/BlockBtn", "wait 1", "screen", "tap Shop/TableRoot/00", "wait 1", "tap Shop/BackBtn", "wait 1", "screen", Round));
 		string[] s = Screens(output);
