@@ -171,6 +171,10 @@ public class ShopTests
 		Assert.Contains("\"2/7\"", s[1]);
 		Assert.Equal(rich.Pref("Items").Split('_').Last(), rich.Pref("Block"));
 
+		// The wheel's own 200 buy button charges its price too.
+		GameRun left = NewGame();
+		Assert.Equal(999999999 - 200, Gold(GameRun.LastScreen(left.Play("tap MainRoot/GiftBtn", "wait 1", "tap Lottery/LeftBuyBtn", "wait 7", "screen"))));
+
 		GameRun poor = NewGame("{\"ints\":{\"Gold\":150}}");
 		string screen = GameRun.LastScreen(poor.Play("tap MainRoot/GiftBtn", "wait 1", "tap Lottery/Ball200Btn", "tap Lottery/Block400Btn", "wait 7", "screen"));
 		Assert.DoesNotContain("[Get]", screen);
