@@ -8,20 +8,18 @@ using UnityEngine;
 
 public class GameHost
 {
-	public const float FrameTime = 1f / 60f;
-
 	// The scene's root objects in the order they must wake.
-	public static readonly string[] ScenePrefabs = {
+	static readonly string[] ScenePrefabs = {
 		"Scene/ConfigItem", "Scene/Platform", "Scene/SoundManager", "Scene/GameManager",
 		"Scene/UIManager", "Scene/SceneManager" };
 
-	public readonly List<GameObject> Roots = new List<GameObject>();
+	readonly List<GameObject> roots = new List<GameObject>();
 	public bool Finished { get; private set; }
 
 	readonly string prefsPath;
 	readonly int? seed;
-	bool fingerDown, fingerBegan, fingerLifted;
-	float fingerX, lastFingerX;
+	TouchPhase? finger;   // the finger's phase in the next frame; null while no finger is down
+	float fingerX;
 
 	public GameHost(string prefsPath, int? seed = null)
 	{
@@ -37,7 +35,7 @@ public class GameHost
 		{
 			GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
 			go.name = go.name.Replace("(Clone)", "");
-			Roots.Add(go);
+			roots.Add(go);
 		}
 		Frame();
 	}
@@ -45,21 +43,11 @@ public class GameHost
 	// One frame of 1/60 s, with the finger's touch for this frame.
 	public void Frame()
 	{
-		Vector2 pos = new Vector2(fingerX, Screen.height / 2f);
-		if (fingerDown)
-		{
-			Input.SetTouch(pos, fingerBegan ? TouchPhase.Began : fingerX != lastFingerX ? TouchPhase.Moved : TouchPhase.Stationary);
-			fingerBegan = false;
-			lastFingerX = fingerX;
-		}
-		else if (fingerLifted)
-		{
-			Input.SetTouch(pos, TouchPhase.Ended);
-			fingerLifted = false;
-		}
-		else
-			Input.ClearTouch();
-		EngineLoop.Frame(FrameTime);
+		if (finger.HasValue) Input.SetTouch(new Vector2(fingerX, Screen.height / 2f), finger.Value);
+		else Input.ClearTouch();
+		if (finger == TouchPhase.Ended) finger = null;
+		else if (finger.HasValue) finger = TouchPhase.Stationary;
+		EngineLoop.Frame(1f / 60f);
 		// Application.Quit from the game (the exit prompt's Yes) ends the app as on the phone.
 		if (Application.QuitRequested && !Finished)
 		{
@@ -68,52 +56,40 @@ public class GameHost
 		}
 	}
 
-	public void Frames(int count)
-	{
-		for (int i = 0; i < count && !Finished; i++) Frame();
-	}
-
 	// Runs one command line; returns what the host prints for it ("" for nothing).
 	public string Run(string line)
 	{
-		line = line.Trim();
-		if (line.Length == 0 || line.StartsWith("#")) return "";
-		string[] parts = line.Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
-		string cmd = parts[0];
+		string[] parts = line.Trim().Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0) return "";
 		string arg = parts.Length > 1 ? parts[1].Trim() : "";
-		switch (cmd)
+		switch (parts[0])
 		{
 			case "tap": return Tap(arg);
 			case "touch":
-				float x;
-				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out x)) return "touch: expected a number of pixels";
-				if (!fingerDown) { fingerDown = true; fingerBegan = true; }
+				float x = float.Parse(arg, CultureInfo.InvariantCulture);
+				finger = finger == null ? TouchPhase.Began : x != fingerX ? TouchPhase.Moved : TouchPhase.Stationary;
 				fingerX = x;
-				Frame();
-				return "";
+				break;
 			case "release":
-				if (fingerDown) { fingerDown = false; fingerLifted = true; }
-				Frame();
-				return "";
+				if (finger != null) finger = TouchPhase.Ended;
+				break;
 			case "key":
-				KeyCode key;
-				if (!Enum.TryParse(arg, true, out key)) return "key: unknown key " + arg;
-				Input.SetKeyDown(key);
-				Frame();
-				return "";
+				Input.SetKeyDown(Enum.Parse<KeyCode>(arg, true));
+				break;
 			case "type": return TypeText(arg);
 			case "wait":
-				float seconds;
-				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "wait: expected seconds";
-				Frames((int)Math.Round(seconds * 60));
+				int frames = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 60);
+				for (int i = 0; i < frames && !Finished; i++) Frame();
 				return "";
 			case "screen": return ShowScreen();
 			case "quit":
 				EngineLoop.Quit();
 				Finished = true;
 				return "";
-			default: return "unknown command: " + cmd + " (tap, touch, release, key, type, wait, screen, quit)";
+			default: return "unknown command: " + parts[0] + " (tap, touch, release, key, type, wait, screen, quit)";
 		}
+		Frame();
+		return "";
 	}
 
 	string Tap(string path)
@@ -151,12 +127,12 @@ public class GameHost
 	}
 
 	// GameObject.Find(path) first; else the first object whose path ends with path, active ones first.
-	public GameObject Find(string path)
+	GameObject Find(string path)
 	{
 		GameObject found = GameObject.Find(path);
 		if (found != null) return found;
 		GameObject inactive = null;
-		foreach (GameObject root in Roots)
+		foreach (GameObject root in roots)
 		{
 			if (root == null) continue;
 			GameObject go = FindBySuffix(root.transform, "/" + path.TrimStart('/'), ref inactive);

@@ -24,24 +24,15 @@ public class DataManager
 	#region shop
 	static void LoadShopData()
 	{
-		if(mShopDataList != null)
+		if(mShopDataList == null)
 		{
-			return;
-		}
-		mShopDataList = LoadTable<ShopData>("Data/Shop");
-		mShopDataDic = new Dictionary<int, ShopData>();
-		for(int i = 0; i < mShopDataList.Count; i++)
-		{
-			mShopDataDic.Add(mShopDataList[i].ID, mShopDataList[i]);
+			mShopDataList = LoadTable<ShopData>("Data/Shop");
 		}
 	}
 
 	public static ShopData GetShopDataById(int id)
 	{
-		LoadShopData();
-		ShopData data;
-		mShopDataDic.TryGetValue(id, out data);
-		return data;
+		return GetById(ref mShopDataDic, "Data/Shop", id);
 	}
 
 	/// <summary>
@@ -89,17 +80,7 @@ public class DataManager
 
 	public static TaskData GetTaskDataById(int id)
 	{
-		if(mTaskDataDic == null)
-		{
-			mTaskDataDic = new Dictionary<int, TaskData>();
-			foreach(TaskData data in LoadTable<TaskData>("Data/Task"))
-			{
-				mTaskDataDic.Add(data.ID, data);
-			}
-		}
-		TaskData ret;
-		mTaskDataDic.TryGetValue(id, out ret);
-		return ret;
+		return GetById(ref mTaskDataDic, "Data/Task", id);
 	}
 
 	/// <summary>
@@ -108,17 +89,7 @@ public class DataManager
 	/// </summary>
 	public static LevelData GetLevelDataById(int id)
 	{
-		if(mLevelDataDic == null)
-		{
-			mLevelDataDic = new Dictionary<int, LevelData>();
-			foreach(LevelData data in LoadTable<LevelData>("Data/Level"))
-			{
-				mLevelDataDic.Add(data.ID, data);
-			}
-		}
-		LevelData ret;
-		mLevelDataDic.TryGetValue(id, out ret);
-		return ret;
+		return GetById(ref mLevelDataDic, "Data/Level", id);
 	}
 
 	/// <summary>
@@ -126,47 +97,17 @@ public class DataManager
 	/// </summary>
 	public static BonusData GetBonusDataById(int id)
 	{
-		if(mBonusDataDic == null)
-		{
-			mBonusDataDic = new Dictionary<int, BonusData>();
-			foreach(BonusData data in LoadTable<BonusData>("Data/Bonus"))
-			{
-				mBonusDataDic.Add(data.ID, data);
-			}
-		}
-		BonusData ret;
-		mBonusDataDic.TryGetValue(id, out ret);
-		return ret;
+		return GetById(ref mBonusDataDic, "Data/Bonus", id);
 	}
 
 	public static TipData GetTipDataById(int id)
 	{
-		if(mTipDataDic == null)
-		{
-			mTipDataDic = new Dictionary<int, TipData>();
-			foreach(TipData data in LoadTable<TipData>("Data/Tip"))
-			{
-				mTipDataDic.Add(data.ID, data);
-			}
-		}
-		TipData ret;
-		mTipDataDic.TryGetValue(id, out ret);
-		return ret;
+		return GetById(ref mTipDataDic, "Data/Tip", id);
 	}
 
 	public static FlurryData GetFlurryDataById(int id)
 	{
-		if(mFlurryDataDic == null)
-		{
-			mFlurryDataDic = new Dictionary<int, FlurryData>();
-			foreach(FlurryData data in LoadTable<FlurryData>("Data/Flurry"))
-			{
-				mFlurryDataDic.Add(data.ID, data);
-			}
-		}
-		FlurryData ret;
-		mFlurryDataDic.TryGetValue(id, out ret);
-		return ret;
+		return GetById(ref mFlurryDataDic, "Data/Flurry", id);
 	}
 
 	/// <summary>
@@ -179,6 +120,25 @@ public class DataManager
 			mNameDataList = LoadTable<NameData>("Data/Name");
 		}
 		return new List<NameData>(mNameDataList);
+	}
+
+	/// <summary>
+	/// The row of a table by its ID field; the table is read into dic on the first call.
+	/// </summary>
+	static T GetById<T>(ref Dictionary<int, T> dic, string path, int id) where T : class, new()
+	{
+		if(dic == null)
+		{
+			dic = new Dictionary<int, T>();
+			FieldInfo idField = typeof(T).GetField("ID");
+			foreach(T data in LoadTable<T>(path))
+			{
+				dic.Add((int)idField.GetValue(data), data);
+			}
+		}
+		T ret;
+		dic.TryGetValue(id, out ret);
+		return ret;
 	}
 
 	/// <summary>

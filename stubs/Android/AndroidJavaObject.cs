@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject
 	{
-		protected object target;
+		readonly object target;
 		protected Type type;
 
 		internal AndroidJavaObject(object target)
@@ -26,23 +26,21 @@ namespace UnityEngine
 			return Convert<T>(Invoke(methodName, args));
 		}
 
-		protected object Invoke(string methodName, object[] args)
+		object Invoke(string methodName, object[] args)
 		{
-			if (args == null) args = new object[0];
-			foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
+			foreach (MethodInfo m in type.GetMethods())
 			{
 				if (m.Name == methodName && m.GetParameters().Length == args.Length)
-					return m.Invoke(m.IsStatic ? null : target, args);
+					return m.Invoke(target, args);
 			}
 			throw new MissingMethodException(type.FullName, methodName);
 		}
 
+		// An object read from Java comes back wrapped, as Unity does; numbers and bools as they are.
 		protected static T Convert<T>(object value)
 		{
-			if (value is T) return (T)value;
-			if (typeof(T) == typeof(AndroidJavaObject) && value != null) return (T)(object)new AndroidJavaObject(value);
-			if (value == null) return default(T);
-			return (T)System.Convert.ChangeType(value, typeof(T));
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(value);
+			return (T)value;
 		}
 	}
 }

@@ -11,13 +11,10 @@ namespace com.unity3d.player
 {
 	public class GameActivity
 	{
-		public readonly List<string> Records = new List<string>();
-		public readonly List<int> Purchases = new List<int>();
 		public readonly Dictionary<int, string> Notifications = new Dictionary<int, string>();
 
 		void Record(string line)
 		{
-			Records.Add(line);
 			Console.WriteLine("[activity] " + line);
 		}
 
@@ -85,7 +82,6 @@ namespace com.unity3d.player
 
 		public void purchase(int id)
 		{
-			Purchases.Add(id);
 			Record("purchase requested: " + id + " (never paid)");
 		}
 

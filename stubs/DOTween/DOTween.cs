@@ -6,7 +6,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Restart }
 
     public static class DOTween
     {
@@ -33,41 +33,22 @@ namespace DG.Tweening
         }
 
         // Kills the top-level tweens whose target or id is targetOrId.
-        public static int Kill(object targetOrId, bool complete = false)
+        public static void Kill(object targetOrId, bool complete)
         {
-            int n = 0;
+            foreach (Tween t in tweens.ToArray())
+                if (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)) t.Kill(complete);
+            tweens.RemoveAll(t => !t.active);
+        }
+
+        internal static void Update(float deltaTime)
+        {
             foreach (Tween t in tweens.ToArray())
             {
-                if (t.active && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)))
-                {
-                    t.Kill(complete);
-                    n++;
-                }
+                if (!t.active) continue;
+                if (t.TargetDestroyed()) t.Kill();
+                else t.Update(deltaTime);
             }
             tweens.RemoveAll(t => !t.active);
-            return n;
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            int n = 0;
-            foreach (Tween t in tweens.ToArray())
-            {
-                if (t.active) { t.Kill(complete); n++; }
-            }
-            tweens.Clear();
-            return n;
-        }
-
-        internal static void Update(float deltaTime, float unscaledDeltaTime)
-        {
-            foreach (Tween t in tweens.ToArray())
-            {
-                if (!t.active || t.parent != null) continue;
-                if (t.TargetDestroyed()) { t.Kill(); continue; }
-                t.Update(t.independentUpdate ? unscaledDeltaTime : deltaTime);
-            }
-            tweens.RemoveAll(t => !t.active || t.parent != null);
         }
     }
 
@@ -76,7 +57,7 @@ namespace DG.Tweening
     {
         void Update()
         {
-            DOTween.Update(Time.deltaTime, Time.unscaledDeltaTime);
+            DOTween.Update(Time.deltaTime);
         }
     }
 }

@@ -1,5 +1,6 @@
-// Replacement for DOTween: Tween, Tweener and Sequence; a tween moves its value over the frames with ease, delay, loops and callbacks.
+// Replacement for DOTween: Tween, Tweener and Sequence; a tween moves its value over the frames with ease, loops and callbacks.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace DG.Tweening
 {
@@ -9,20 +10,15 @@ namespace DG.Tweening
         public object target;
         public float timeScale = 1f;          // multiplies the time this tween advances by
 
-        internal float delay;
         internal int loops = 1;               // -1 = infinite
-        internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
-        internal bool independentUpdate;
-        internal bool autoKill = true;
-        internal TweenCallback onStart, onUpdate, onStepComplete, onComplete, onKill;
-        internal Sequence parent;
+        internal TweenCallback onStepComplete, onComplete;
 
         internal bool active = true, playing = true, started, completed;
-        float elapsedDelay, position;
+        float position;
         int completedLoops;
 
-        internal abstract float Duration { get; }           // one loop, without delay
+        internal abstract float Duration { get; }           // one loop
         internal virtual void Startup() { }                  // captures start values
         internal abstract void ApplyAt(float time);          // time in 0..Duration
         internal virtual void OnLoopRestart() { }
@@ -32,97 +28,46 @@ namespace DG.Tweening
             return target is UnityEngine.Object && o == null;
         }
 
-        internal int LoopCount { get { return loops < 1 ? 1 : loops; } }
-        internal float NestedDuration { get { return Duration * LoopCount; } }
-
-        bool LastLoop { get { return loops >= 0 && completedLoops >= LoopCount - 1; } }
-
-        void ApplyLoop(float time, int loopIndex)
-        {
-            ApplyAt(loopType == LoopType.Yoyo && loopIndex % 2 == 1 ? Duration - time : time);
-        }
-
         // Advances a top-level tween by dt seconds.
         internal void Update(float dt)
         {
-            if (!active || !playing || completed) return;
-            dt *= timeScale;
-            if (elapsedDelay < delay)
-            {
-                elapsedDelay += dt;
-                if (elapsedDelay < delay) return;
-                dt = elapsedDelay - delay;
-                elapsedDelay = delay;
-            }
+            if (!playing || completed) return;
             if (!started)
             {
                 started = true;
                 Startup();
-                if (onStart != null) onStart();
-                if (!active) return;
             }
             float d = Duration;
-            position += dt;
-            while (d > 0f && position >= d && !LastLoop)
+            position += dt * timeScale;
+            while (d > 0f && position >= d && completedLoops != loops - 1)
             {
-                ApplyLoop(d, completedLoops);
+                ApplyAt(d);
                 completedLoops++;
                 position -= d;
                 if (onStepComplete != null) onStepComplete();
                 if (!active || !playing) return;
-                if (loopType == LoopType.Restart) OnLoopRestart();
+                OnLoopRestart();
             }
             bool finish = d <= 0f || position >= d;
-            ApplyLoop(finish ? d : position, completedLoops);
-            if (!active) return;
-            if (onUpdate != null) onUpdate();
-            if (finish && active)
-            {
-                completedLoops++;
-                if (onStepComplete != null) onStepComplete();
-                Complete();
-            }
-        }
-
-        void Complete()
-        {
-            if (completed) return;
+            ApplyAt(finish ? d : position);
+            if (!finish || !active) return;
+            if (onStepComplete != null) onStepComplete();
             completed = true;
             if (onComplete != null) onComplete();
-            if (autoKill) Kill();
-        }
-
-        // Used by a Sequence: start a nested tween and place it at local time (loops included).
-        internal void StartNested()
-        {
-            started = true;
-            Startup();
-            if (onStart != null) onStart();
-        }
-
-        internal void ApplyNested(float local)
-        {
-            float d = Duration;
-            if (d <= 0f) { ApplyAt(0f); return; }
-            int n = LoopCount;
-            int idx = (int)(local / d);
-            float t = local - idx * d;
-            if (idx >= n) { idx = n - 1; t = d; }
-            ApplyLoop(t, idx);
+            Kill();
         }
 
         public void Kill(bool complete = false)
         {
             if (!active) return;
-            if (complete && !completed && loops >= 0)
+            if (complete && !completed && loops != -1)
             {
                 if (!started) { started = true; Startup(); }
-                ApplyLoop(Duration, LoopCount - 1);
+                ApplyAt(Duration);
                 completed = true;
                 if (onComplete != null) onComplete();
             }
             active = false;
-            if (onKill != null) onKill();
         }
     }
 
@@ -141,7 +86,7 @@ namespace DG.Tweening
         }
 
         internal override float Duration { get { return duration; } }
-        internal override void Startup() { if (startup != null) startup(); }
+        internal override void Startup() { startup(); }
         internal override void ApplyAt(float time)
         {
             apply(EaseCalc.Evaluate(ease, duration > 0f ? time / duration : 1f));
@@ -150,6 +95,7 @@ namespace DG.Tweening
 
     public sealed class Sequence : Tween
     {
+        // A tween or a callback placed at start (seconds into one loop).
         class Item
         {
             public float start;
@@ -160,9 +106,7 @@ namespace DG.Tweening
         }
 
         readonly List<Item> items = new List<Item>();
-        float duration, lastInsert, prevTime = -1f;
-
-        internal Sequence() { ease = Ease.Linear; }
+        float duration, prevTime = -1f;
 
         internal override float Duration { get { return duration; } }
         internal override void OnLoopRestart() { prevTime = -1f; }
@@ -175,73 +119,55 @@ namespace DG.Tweening
             return false;
         }
 
-        internal Sequence DoInsert(float at, Tween t)
+        internal Sequence DoAppend(Tween t)
         {
-            if (t == null) return this;
             DOTween.tweens.Remove(t);
-            t.parent = this;
-            items.Add(new Item { start = at, tween = t });
-            lastInsert = at;
-            float end = at + t.delay + t.NestedDuration;
-            if (end > duration) duration = end;
+            items.Add(new Item { start = duration, tween = t });
+            duration += t.Duration;
             return this;
         }
 
-        internal Sequence DoAppend(Tween t) { return DoInsert(duration, t); }
-        internal Sequence DoJoin(Tween t) { return DoInsert(lastInsert, t); }
-        internal Sequence DoAppendInterval(float interval) { duration += interval; return this; }
-
-        internal Sequence DoInsertCallback(float at, TweenCallback callback)
+        internal Sequence DoAppendCallback(TweenCallback callback)
         {
-            items.Add(new Item { start = at, callback = callback });
-            if (at > duration) duration = at;
+            items.Add(new Item { start = duration, callback = callback });
             return this;
         }
 
         internal override void ApplyAt(float time)
         {
-            // Nested tweens moving back (loop restart, yoyo) are rewound last-first.
+            // Nested tweens moving back (loop restart) are rewound last-first.
             for (int i = items.Count - 1; i >= 0; i--)
             {
                 Item it = items[i];
-                if (it.tween == null || !it.started || !it.tween.active) continue;
+                if (it.tween == null || !it.started) continue;
                 float local = Local(it, time);
-                if (local < it.last) { it.tween.ApplyNested(local); it.last = local; }
+                if (local < it.last) { it.tween.ApplyAt(local); it.last = local; }
             }
             for (int i = 0; i < items.Count; i++)
             {
                 Item it = items[i];
                 if (it.callback != null)
                 {
-                    if (time > prevTime && it.start > prevTime && it.start <= time)
+                    if (it.start > prevTime && it.start <= time)
                     {
                         it.callback();
                         if (!active) return;
                     }
                     continue;
                 }
-                if (!it.tween.active || time < it.start + it.tween.delay) continue;
-                float target = Local(it, time);
-                float before = it.started ? it.last : -1f;
-                if (!it.started) { it.started = true; it.tween.StartNested(); }
-                else if (target <= it.last) continue;
-                it.tween.ApplyNested(target);
-                it.last = target;
-                float total = it.tween.NestedDuration;
-                if (target >= total && before < total && it.tween.onComplete != null)
-                {
-                    it.tween.onComplete();
-                    if (!active) return;
-                }
+                if (time < it.start) continue;
+                float local = Local(it, time);
+                if (!it.started) { it.started = true; it.tween.Startup(); }
+                else if (local <= it.last) continue;
+                it.tween.ApplyAt(local);
+                it.last = local;
             }
             prevTime = time;
         }
 
         static float Local(Item it, float time)
         {
-            float local = time - it.start - it.tween.delay;
-            float total = it.tween.NestedDuration;
-            return local < 0f ? 0f : (local > total ? total : local);
+            return Mathf.Clamp(time - it.start, 0f, it.tween.Duration);
         }
     }
 }

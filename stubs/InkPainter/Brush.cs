@@ -8,9 +8,6 @@ namespace Es.InkPainter
     {
         [SerializeField] Color color = Color.white;
 
-        public Color Color { get { return color; } set { color = value; } }
-
-        public Brush() { }
-        public Brush(Color color) { this.color = color; }
+        public Color Color { get { return color; } }
     }
 }

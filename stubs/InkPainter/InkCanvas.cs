@@ -6,21 +6,11 @@ namespace Es.InkPainter
 {
     public class InkCanvas : MonoBehaviour
     {
-        public struct PaintRecord
+        readonly List<KeyValuePair<Color, Vector3>> paints = new List<KeyValuePair<Color, Vector3>>();
+
+        public void Paint(Brush brush, Vector3 worldPos)
         {
-            public Color color;
-            public Vector3 point;
-        }
-
-        readonly List<PaintRecord> paints = new List<PaintRecord>();
-
-        public IList<PaintRecord> Paints { get { return paints; } }
-
-        public bool Paint(Brush brush, Vector3 worldPos)
-        {
-            if (brush == null) return false;
-            paints.Add(new PaintRecord { color = brush.Color, point = worldPos });
-            return true;
+            paints.Add(new KeyValuePair<Color, Vector3>(brush.Color, worldPos));
         }
     }
 }

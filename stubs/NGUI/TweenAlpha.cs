@@ -1,31 +1,15 @@
 // Replacement for NGUI: TweenAlpha tweens the alpha of the UIWidget or UIPanel on its object.
-using UnityEngine;
-
 public class TweenAlpha : UITweener
 {
     public float from = 1f;
     public float to = 1f;
 
-    public float value
+    protected override void OnUpdate(float factor)
     {
-        get
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null) return w.alpha;
-            UIPanel p = GetComponent<UIPanel>();
-            return p != null ? p.alpha : 1f;
-        }
-        set
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null) { w.alpha = value; return; }
-            UIPanel p = GetComponent<UIPanel>();
-            if (p != null) p.alpha = value;
-        }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        value = from + (to - from) * factor;
+        float value = from + (to - from) * factor;
+        UIWidget w = GetComponent<UIWidget>();
+        if (w != null) { w.alpha = value; return; }
+        UIPanel p = GetComponent<UIPanel>();
+        if (p != null) p.alpha = value;
     }
 }

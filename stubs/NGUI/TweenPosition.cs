@@ -6,10 +6,8 @@ public class TweenPosition : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
-
-    protected override void OnUpdate(float factor, bool isFinished)
+    protected override void OnUpdate(float factor)
     {
-        value = from + (to - from) * factor;
+        transform.localPosition = from + (to - from) * factor;
     }
 }

@@ -6,10 +6,8 @@ public class TweenRotation : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
-
-    protected override void OnUpdate(float factor, bool isFinished)
+    protected override void OnUpdate(float factor)
     {
-        value = Quaternion.Euler(from + (to - from) * factor);
+        transform.localRotation = Quaternion.Euler(from + (to - from) * factor);
     }
 }

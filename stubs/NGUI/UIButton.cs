@@ -4,13 +4,10 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-    public static UIButton current;
-
     public List<EventDelegate> onClick = new List<EventDelegate>();
     [SerializeField] bool mIsEnabled = true;
-    [SerializeField] string mNormalSprite = "";
 
-    public string normalSprite { get { return mNormalSprite; } set { mNormalSprite = value; } }
+    public string normalSprite { get; set; }
 
     public bool isEnabled
     {
@@ -20,9 +17,6 @@ public class UIButton : MonoBehaviour
 
     void OnClick()
     {
-        if (current != null || !isEnabled) return;
-        current = this;
-        try { EventDelegate.Execute(onClick); }
-        finally { current = null; }
+        if (isEnabled) EventDelegate.Execute(onClick);
     }
 }

@@ -1,24 +1,13 @@
-// Replacement for NGUI: UIEventListener forwards the OnClick/OnPress/OnDrag messages to delegates set from code.
+// Replacement for NGUI: UIEventListener forwards the OnPress message to a delegate set from code (onDrag is held, never raised: no drag input).
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
-    public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-    [System.NonSerialized] public VoidDelegate onClick;
     [System.NonSerialized] public BoolDelegate onPress;
     [System.NonSerialized] public VectorDelegate onDrag;
 
-    void OnClick() { if (onClick != null) onClick(gameObject); }
     void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-    void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
-
-    public static UIEventListener Get(GameObject go)
-    {
-        UIEventListener listener = go.GetComponent<UIEventListener>();
-        if (listener == null) listener = go.AddComponent<UIEventListener>();
-        return listener;
-    }
 }

@@ -1,19 +1,7 @@
-// Replacement for NGUI: UIScrollView keeps the drag amount it is given; nothing scrolls or is drawn.
+// Replacement for NGUI: UIScrollView takes the drag amount it is given and ignores it; nothing scrolls or is drawn.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-    Vector2 mDragAmount;
-
-    public Vector2 dragAmount { get { return mDragAmount; } }
-
-    public void SetDragAmount(float x, float y, bool updateScrollbars)
-    {
-        mDragAmount = new Vector2(Mathf.Clamp01(x), Mathf.Clamp01(y));
-    }
-
-    public void ResetPosition()
-    {
-        mDragAmount = Vector2.zero;
-    }
+    public void SetDragAmount(float x, float y, bool updateScrollbars) { }
 }

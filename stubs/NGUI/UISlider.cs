@@ -1,26 +1,9 @@
-// Replacement for NGUI: UISlider holds a 0..1 value (serialized mValue) and runs onChange when it changes.
-using System.Collections.Generic;
+// Replacement for NGUI: UISlider holds a 0..1 value (serialized mValue).
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-    public static UISlider current;
+    [SerializeField] float mValue = 1f;
 
-    [SerializeField] protected float mValue = 1f;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-
-    public float value
-    {
-        get { return mValue; }
-        set
-        {
-            float v = Mathf.Clamp01(value);
-            if (v == mValue) return;
-            mValue = v;
-            UISlider prev = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); }
-            finally { current = prev; }
-        }
-    }
+    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
 }

@@ -1,9 +1,4 @@
-// Replacement for NGUI: UITexture holds its texture; nothing is drawn.
-using UnityEngine;
-
+// Replacement for NGUI: UITexture is a widget that would show a texture; nothing is drawn.
 public class UITexture : UIWidget
 {
-    [SerializeField] Texture mTexture;
-
-    public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
 }

@@ -11,8 +11,6 @@ public class vp_Timer : MonoBehaviour
     {
         internal Event evt;
 
-        public bool Active { get { return evt != null && !evt.done; } }
-
         public void Cancel()
         {
             if (evt != null) evt.done = true;
@@ -24,7 +22,6 @@ public class vp_Timer : MonoBehaviour
     {
         public float due;
         public Callback callback;
-        public Handle handle;
         public bool done;
     }
 
@@ -34,36 +31,30 @@ public class vp_Timer : MonoBehaviour
 
     public static void In(float delay, Callback callback, Handle timerHandle = null)
     {
-        if (callback == null) return;
-        // Reusing a handle cancels the event it was tracking.
-        if (timerHandle != null) timerHandle.Cancel();
         if (driver == null)
         {
             GameObject go = new GameObject("Timers");
             Object.DontDestroyOnLoad(go);
             driver = go.AddComponent<vp_Timer>();
         }
-        Event e = new Event { due = now + Mathf.Max(0f, delay), callback = callback, handle = timerHandle };
-        if (timerHandle != null) timerHandle.evt = e;
+        Event e = new Event { due = now + delay, callback = callback };
+        // Reusing a handle cancels the event it was tracking.
+        if (timerHandle != null)
+        {
+            timerHandle.Cancel();
+            timerHandle.evt = e;
+        }
         events.Add(e);
-    }
-
-    public static void CancelAll()
-    {
-        foreach (Event e in events) e.done = true;
-        events.Clear();
     }
 
     void Update()
     {
-        if (this != driver) return;
         now += Time.deltaTime;
         // Events scheduled while firing wait for a later frame.
         foreach (Event e in events.ToArray())
         {
             if (e.done || e.due > now) continue;
             e.done = true;
-            if (e.handle != null && e.handle.evt == e) e.handle.evt = null;
             // A callback whose owner object has been destroyed is dropped.
             Object owner = e.callback.Target as Object;
             if (e.callback.Target is Object && owner == null) continue;

@@ -9,21 +9,16 @@ namespace UnityEngine
         static readonly List<string[]> s_Native = new List<string[]>();
         static float s_FixedAccumulator;
 
-        /// <summary>Exceptions thrown by scripts (Unity logs them and goes on; so does this).</summary>
-        public static int ErrorCount { get; private set; }
-        public static Exception LastError { get; private set; }
-
+        // Exceptions thrown by scripts: Unity logs them and goes on; so does this.
         internal static void Report(Exception e, Object context, string where)
         {
-            ErrorCount++;
-            LastError = e;
             string who = (object)context == null ? "" : context.GetType().Name + ".";
             Console.Error.WriteLine("Exception in " + who + where + ": " + e);
         }
 
         /// <summary>
         /// One frame: native messages, Start, FixedUpdate steps each followed by the physics step,
-        /// Update (then Invoke calls and coroutines), LateUpdate, deferred Destroy, input cleared.
+        /// Update, LateUpdate, deferred Destroy, input cleared.
         /// </summary>
         public static void Frame(float deltaTime)
         {
@@ -43,26 +38,18 @@ namespace UnityEngine
             SceneObjects.RunStart();
 
             s_FixedAccumulator += Time.deltaTime;
-            float step = Time.fixedDeltaTime;
-            if (step > 0f)
+            while (s_FixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
-                while (s_FixedAccumulator >= step - 1e-6f)
-                {
-                    s_FixedAccumulator -= step;
-                    Time.s_InFixedStep = true;
-                    SceneObjects.RunUpdate(0);
-                    try { Physics.Step(step); }
-                    catch (Exception e) { Report(e, null, "Physics.Step"); }
-                    Scheduler.RunCoroutines(2);
-                    Time.s_InFixedStep = false;
-                }
+                s_FixedAccumulator -= Time.fixedDeltaTime;
+                Time.s_InFixedStep = true;
+                SceneObjects.RunUpdate(0);
+                try { Physics.Step(Time.fixedDeltaTime); }
+                catch (Exception e) { Report(e, null, "Physics.Step"); }
+                Time.s_InFixedStep = false;
             }
 
             SceneObjects.RunUpdate(1);
-            Scheduler.RunInvokes();
-            Scheduler.RunCoroutines(0);
             SceneObjects.RunUpdate(2);
-            Scheduler.RunCoroutines(1);
             SceneObjects.ProcessDestroyQueue();
             Input.EndFrame();
         }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: finds script messages (Awake, Update, OnClick...) by name with reflection and calls them.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -71,7 +70,7 @@ namespace UnityEngine
 
         // The method a message of that name calls: with an argument the one-parameter form that
         // accepts it is preferred, else the parameterless one.
-        internal static MethodInfo FindMethod(Type t, string name, bool hasArg, object arg = null)
+        internal static MethodInfo FindMethod(Type t, string name, bool hasArg, object arg)
         {
             MethodInfo none = null, one = null;
             foreach (MethodInfo m in Candidates(t, name))
@@ -85,29 +84,19 @@ namespace UnityEngine
             return none ?? one;
         }
 
-        internal static object Invoke(MonoBehaviour target, MethodInfo m, object arg, bool hasArg)
+        internal static void Invoke(MonoBehaviour target, MethodInfo m, object arg, bool hasArg)
         {
             Type p = s_ParamType[m];
             object[] args = null;
             if (p != null) args = new object[] { hasArg ? arg : (p.IsValueType ? Activator.CreateInstance(p) : null) };
-            try
-            {
-                return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
-            }
-            catch (Exception e)
-            {
-                EngineLoop.Report(e, target, m.Name);
-                return null;
-            }
+            try { m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null); }
+            catch (Exception e) { EngineLoop.Report(e, target, m.Name); }
         }
 
-        // A lifecycle message; a Start that is a coroutine is started as one.
+        // A lifecycle message (Awake, Start, Update...), when the script has it.
         internal static void Call(MonoBehaviour target, MethodInfo m)
         {
-            if (m == null) return;
-            object r = Invoke(target, m, null, false);
-            IEnumerator routine = r as IEnumerator;
-            if (routine != null) target.StartCoroutine(routine);
+            if (m != null) Invoke(target, m, null, false);
         }
 
         // SendMessage: every script on an active object that has the method, enabled or not.

@@ -3,16 +3,9 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static int s_Seed = System.Environment.TickCount;
-        static System.Random s_Rng = new System.Random(s_Seed);
+        static System.Random s_Rng = new System.Random();
 
-        public static int seed
-        {
-            get { return s_Seed; }
-            set { s_Seed = value; s_Rng = new System.Random(value); }
-        }
-
-        public static void InitState(int seed) { Random.seed = seed; }
+        public static int seed { set { s_Rng = new System.Random(value); } }
 
         public static int Range(int min, int max)
         {
@@ -27,42 +20,5 @@ namespace UnityEngine
 
         // In [0, 1], both ends included.
         public static float value { get { return (float)(s_Rng.Next(0, 0x1000001) / (double)0x1000000); } }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = insideUnitSphere;
-                    float m = v.magnitude;
-                    if (m > 1e-4f) return v / m;
-                }
-            }
-        }
     }
 }

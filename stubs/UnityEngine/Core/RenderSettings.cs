@@ -3,11 +3,6 @@ namespace UnityEngine
 {
     public static class RenderSettings
     {
-        public static bool fog { get; set; }
         public static Color fogColor { get; set; }
-        public static float fogDensity { get; set; }
-        public static float fogStartDistance { get; set; }
-        public static float fogEndDistance { get; set; }
-        public static Color ambientLight { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: the scene's objects and the script lifecycle (Awake, OnEnable/OnDisable, Start, Destroy).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,8 +12,6 @@ namespace UnityEngine
         static readonly List<Component> s_Components = new List<Component>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<Object> s_Pending = new List<Object>();
-        static readonly HashSet<Object> s_PendingSet = new HashSet<Object>();
-        static readonly List<KeyValuePair<Object, float>> s_Delayed = new List<KeyValuePair<Object, float>>();
 
         internal static void Register(GameObject go) { if (!go.m_IsAsset) s_Objects.Add(go); }
 
@@ -29,17 +26,13 @@ namespace UnityEngine
 
         internal static MonoBehaviour[] Behaviours() { return s_Behaviours.ToArray(); }
 
-        // FindObjectsOfType: live objects and components on active scene objects.
-        internal static List<Object> FindAll(Type type)
+        // FindObjectsOfType: live components on active scene objects.
+        internal static T[] FindAll<T>()
         {
-            List<Object> result = new List<Object>();
-            if (type.IsAssignableFrom(typeof(GameObject)))
-                foreach (GameObject go in s_Objects)
-                    if (go.activeInHierarchy) result.Add(go);
-            if (type == typeof(GameObject)) return result;
+            List<T> result = new List<T>();
             foreach (Component c in s_Components)
-                if (!c.m_Destroyed && type.IsInstanceOfType(c) && c.m_GameObject.activeInHierarchy) result.Add(c);
-            return result;
+                if (c is T && !c.m_Destroyed && c.m_GameObject.activeInHierarchy) result.Add((T)(object)c);
+            return result.ToArray();
         }
 
         // ---- lifecycle ----
@@ -159,27 +152,18 @@ namespace UnityEngine
 
         // ---- destroy ----
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
-            if (obj == null) return;
-            if (delay > 0f) { s_Delayed.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); return; }
-            if (s_PendingSet.Add(obj)) s_Pending.Add(obj);
+            if (obj != null) s_Pending.Add(obj);
         }
 
         // End of frame: the queued objects go, then anything their OnDestroy queued.
         internal static void ProcessDestroyQueue()
         {
-            for (int i = s_Delayed.Count - 1; i >= 0; i--)
-            {
-                if (s_Delayed[i].Value > Time.time) continue;
-                QueueDestroy(s_Delayed[i].Key, 0f);
-                s_Delayed.RemoveAt(i);
-            }
             while (s_Pending.Count > 0)
             {
                 Object[] batch = s_Pending.ToArray();
                 s_Pending.Clear();
-                s_PendingSet.Clear();
                 foreach (Object o in batch) DestroyNow(o);
             }
             s_Objects.RemoveAll(g => g.m_Destroyed);
@@ -187,14 +171,12 @@ namespace UnityEngine
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
         }
 
-        internal static void DestroyNow(Object obj)
+        // Only GameObjects and components are destroyed.
+        static void DestroyNow(Object obj)
         {
-            if ((object)obj == null || obj.m_Destroyed) return;
-            GameObject go = obj as GameObject;
-            Component comp = obj as Component;
-            if (go != null) DestroyGameObject(go);
-            else if (comp != null) DestroyComponent(comp);
-            else obj.m_Destroyed = true;
+            if (obj.m_Destroyed) return;
+            if (obj is GameObject) DestroyGameObject((GameObject)obj);
+            else DestroyComponent((Component)obj);
         }
 
         static void Collect(GameObject go, List<GameObject> into)
@@ -231,7 +213,6 @@ namespace UnityEngine
 
         static void DestroyComponent(Component c)
         {
-            if (c is Transform) return;
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null && IsLiveScene(c.m_GameObject))
             {

@@ -11,23 +11,6 @@ namespace UnityEngine
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
 
-        /// <summary>The Rigidbody on this object or the nearest parent that has one.</summary>
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Rigidbody rb = t.GetComponent<Rigidbody>();
-                    if (rb != null) return rb;
-                }
-                return null;
-            }
-        }
-
-        /// <summary>World-space axis-aligned box around the collider.</summary>
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-
         // Not destroyed, enabled, and on an active object.
         internal bool IsLive { get { return this != null && m_Enabled && gameObject.activeInHierarchy; } }
     }
@@ -51,20 +34,6 @@ namespace UnityEngine
             half = new Vector3(Mathf.Abs(m_Size.x * s.x), Mathf.Abs(m_Size.y * s.y), Mathf.Abs(m_Size.z * s.z)) * 0.5f;
         }
 
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 c, h;
-                Vector3[] a;
-                GetWorldBox(out c, out a, out h);
-                Vector3 e = Vector3.zero;
-                for (int i = 0; i < 3; i++)
-                    e += new Vector3(Mathf.Abs(a[i].x), Mathf.Abs(a[i].y), Mathf.Abs(a[i].z)) * h[i];
-                return new Bounds(c, e * 2f);
-            }
-        }
-
         /// <summary>Closest point of the box to p (p itself when inside).</summary>
         internal Vector3 ClosestPoint(Vector3 p)
         {
@@ -82,16 +51,14 @@ namespace UnityEngine
         /// Slab test of a ray (unit direction) against the box. A ray that starts inside the box
         /// does not hit it.
         /// </summary>
-        internal bool RayTest(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+        internal bool RayTest(Vector3 origin, Vector3 dir, out float distance)
         {
             distance = 0f;
-            normal = Vector3.zero;
             Vector3 c, h;
             Vector3[] a;
             GetWorldBox(out c, out a, out h);
             Vector3 p = c - origin;
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
-            Vector3 nMin = Vector3.zero;
             for (int i = 0; i < 3; i++)
             {
                 float e = Vector3.Dot(a[i], p);
@@ -101,11 +68,7 @@ namespace UnityEngine
                     float t1 = (e + h[i]) / f;
                     float t2 = (e - h[i]) / f;
                     if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
-                    if (t1 > tMin)
-                    {
-                        tMin = t1;
-                        nMin = f > 0f ? -a[i] : a[i];
-                    }
+                    if (t1 > tMin) tMin = t1;
                     if (t2 < tMax) tMax = t2;
                     if (tMin > tMax) return false;
                 }
@@ -116,35 +79,23 @@ namespace UnityEngine
             }
             if (tMin < 0f) return false;
             distance = tMin;
-            normal = nMin;
             return true;
         }
     }
 
     public class SphereCollider : Collider
     {
-        [SerializeField] Vector3 m_Center;
         [SerializeField] float m_Radius = 0.5f;
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
 
-        internal Vector3 WorldCenter { get { return transform.TransformPoint(m_Center); } }
+        internal Vector3 WorldCenter { get { return transform.position; } }
         internal float WorldRadius
         {
             get
             {
                 Vector3 s = transform.lossyScale;
                 return m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-            }
-        }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                float r = WorldRadius;
-                return new Bounds(WorldCenter, new Vector3(r, r, r) * 2f);
             }
         }
     }
