@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using Es.InkPainter;
+using Es.InkPainter.Sample;
 using UnityEngine;
 using Xunit;
 
@@ -140,6 +143,36 @@ public class PlayTests
 			{ "trail", t.Find("TrailEffect").GetComponent<MeshFilter>().mesh.vertexCount.ToString() },
 			{ "speedTrail", t.Find("SpeedTrail").GetComponent<MeshFilter>().mesh.vertexCount.ToString() },
 			{ "background", (GameObject.Find("SceneManager/BackGround").transform.position.z - t.position.z).ToString("0", CultureInfo.InvariantCulture) } };
+	}
+
+	// A sphere body carrying JumpPainter (red brush) falls from 3 above onto a 4x1x4 box at the
+	// origin, holding an InkCanvas or not; returns the paints, one "colour@point" a line, and what
+	// the scripts reported as errors.
+	public static string[] PaintFall(bool canvas)
+	{
+		GameObject box = new GameObject("Box");
+		box.AddComponent<BoxCollider>().size = new Vector3(4f, 1f, 4f);
+		InkCanvas ink = canvas ? box.AddComponent<InkCanvas>() : null;
+		GameObject ball = new GameObject("Ball");
+		ball.SetActive(false);
+		ball.transform.position = new Vector3(0.3f, 3f, -0.2f);
+		ball.AddComponent<Rigidbody>();
+		ball.AddComponent<SphereCollider>();
+		Brush brush = new Brush();
+		typeof(Brush).GetField("color", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(brush, new Color(1f, 0f, 0f, 1f));
+		ball.AddComponent<JumpPainter>().brush = brush;
+		TextWriter stderr = Console.Error;
+		StringWriter errors = new StringWriter();
+		Console.SetError(errors);
+		try
+		{
+			ball.SetActive(true);
+			for (int i = 0; i < 120; i++) EngineLoop.Frame(1f / 60f);
+		}
+		finally { Console.SetError(stderr); }
+		string paints = ink == null ? "" : string.Join("\n", ink.Paints.Select(p => string.Format(CultureInfo.InvariantCulture,
+			"{0},{1},{2}@{3:0.00},{4:0.00},{5:0.00}", p.Key.r, p.Key.g, p.Key.b, p.Value.x, p.Value.y, p.Value.z)));
+		return new[] { paints, errors.ToString() };
 	}
 
 	// ---- process runs ----
@@ -340,5 +373,16 @@ public class PlayTests
 		Assert.Equal("0", r["background"]);
 		// Coins turn 100 degrees a second: 1.67 in a frame.
 		Assert.InRange(float.Parse(r["coinTurns"], CultureInfo.InvariantCulture), 1.4f, 1.9f);
+	}
+
+	[Fact]
+	public void JumpPainterPaintsTheCanvasItLandsOnOnce()
+	{
+		string[] onCanvas = (string[])Isolated.Run("PlayTests", "PaintFall", true);
+		// One paint, in the brush's red, where the ball met the box's top.
+		Assert.Equal("1,0,0@0.30,0.50,-0.20", onCanvas[0]);
+		Assert.Equal("", onCanvas[1]);
+		string[] onBox = (string[])Isolated.Run("PlayTests", "PaintFall", false);
+		Assert.Equal(new[] { "", "" }, onBox);
 	}
 }

@@ -8,6 +8,8 @@ namespace Es.InkPainter
     {
         readonly List<KeyValuePair<Color, Vector3>> paints = new List<KeyValuePair<Color, Vector3>>();
 
+        public IReadOnlyList<KeyValuePair<Color, Vector3>> Paints { get { return paints; } }
+
         public void Paint(Brush brush, Vector3 worldPos)
         {
             paints.Add(new KeyValuePair<Color, Vector3>(brush.Color, worldPos));

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Collider, BoxCollider and SphereCollider (shapes only; no collision response).
+// Stand-in for the Unity engine: Collider, BoxCollider and SphereCollider (their shapes; Physics resolves their contacts).
 using System;
 
 namespace UnityEngine

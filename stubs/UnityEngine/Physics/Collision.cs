@@ -1,14 +1,21 @@
-// Stand-in for the Unity engine: Collision and ContactPoint (the stand-in has no collision response, so none is ever sent).
+// Stand-in for the Unity engine: Collision and ContactPoint, as Physics sends them with OnCollisionEnter (the point where a sphere meets a box, and the other object's collider).
 namespace UnityEngine
 {
     public struct ContactPoint
     {
-        public Vector3 point { get { return Vector3.zero; } }
-        public Collider otherCollider { get { return null; } }
+        internal Vector3 m_Point;
+        internal Collider m_OtherCollider;
+
+        public Vector3 point { get { return m_Point; } }
+        public Collider otherCollider { get { return m_OtherCollider; } }
     }
 
     public class Collision
     {
-        public ContactPoint[] contacts { get { return new ContactPoint[0]; } }
+        readonly ContactPoint[] m_Contacts;
+
+        internal Collision(ContactPoint[] contacts) { m_Contacts = contacts; }
+
+        public ContactPoint[] contacts { get { return m_Contacts; } }
     }
 }

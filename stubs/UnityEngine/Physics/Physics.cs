@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Physics (gravity, a sphere kept out of solid boxes, raycasts against box colliders, trigger enter/exit), RaycastHit.
+// Stand-in for the Unity engine: Physics (gravity, a sphere kept out of solid boxes with OnCollisionEnter when it first touches one, raycasts against box colliders, trigger enter/exit), RaycastHit.
 using System;
 using System.Collections.Generic;
 
@@ -45,28 +45,54 @@ namespace UnityEngine
 
         // Body sphere / trigger box pairs that overlapped at the end of the last step.
         static HashSet<(SphereCollider body, BoxCollider trigger)> s_Touching = new HashSet<(SphereCollider, BoxCollider)>();
+        // Body sphere / solid box pairs in contact at the end of the last step.
+        static HashSet<(SphereCollider body, BoxCollider box)> s_Contacts = new HashSet<(SphereCollider, BoxCollider)>();
+        // Unity's default contact offset: a sphere this close to a box still touches it.
+        const float ContactOffset = 0.01f;
 
         /// <summary>
         /// One physics step, run by the engine loop after each FixedUpdate: gravity and velocity
-        /// move the non-kinematic Rigidbodies (pushed out of solid boxes), then trigger overlaps are compared with the last step
-        /// and OnTriggerEnter/OnTriggerExit are sent to both objects. A pair whose object was
-        /// destroyed or deactivated, or whose collider was disabled, is dropped without a message.
+        /// move the non-kinematic Rigidbodies (pushed out of solid boxes), then OnCollisionEnter is
+        /// sent to both objects of each sphere / box contact that began this step, then trigger
+        /// overlaps are compared with the last step and OnTriggerEnter/OnTriggerExit are sent to
+        /// both objects. A pair whose object was destroyed or deactivated, or whose collider was
+        /// disabled, is dropped without a message.
         /// </summary>
         internal static void Step(float dt)
         {
+            HashSet<(SphereCollider body, BoxCollider box)> now = new HashSet<(SphereCollider, BoxCollider)>();
+            List<(SphereCollider body, BoxCollider box, Vector3 point)> began = new List<(SphereCollider, BoxCollider, Vector3)>();
             foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
             {
                 if (rb.isKinematic) continue;
                 if (rb.useGravity) rb.velocity += s_Gravity * dt;
                 rb.transform.position += rb.velocity * dt;
-                Collide(rb);
+                Collide(rb, now, began);
+            }
+            s_Contacts = now;
+            foreach (var c in began)
+            {
+                if (!c.body.IsLive || !c.box.IsLive)
+                {
+                    s_Contacts.Remove((c.body, c.box));
+                    continue;
+                }
+                c.box.gameObject.SendMessage("OnCollisionEnter", Contact(c.point, c.body));
+                c.body.gameObject.SendMessage("OnCollisionEnter", Contact(c.point, c.box));
             }
             DetectTriggers();
         }
 
+        static Collision Contact(Vector3 point, Collider other)
+        {
+            return new Collision(new[] { new ContactPoint { m_Point = point, m_OtherCollider = other } });
+        }
+
         // The one contact the game rests on: a body's sphere is pushed out of solid (non-trigger)
         // boxes and loses its velocity into them, so the ball rides a board instead of sinking.
-        static void Collide(Rigidbody rb)
+        // Each box it touches goes into now; one it did not touch in the last step goes into
+        // began with the point where the sphere meets it.
+        static void Collide(Rigidbody rb, HashSet<(SphereCollider, BoxCollider)> now, List<(SphereCollider, BoxCollider, Vector3)> began)
         {
             SphereCollider sc = rb.GetComponent<SphereCollider>();
             if (sc == null || !sc.IsLive || sc.isTrigger) return;
@@ -75,13 +101,18 @@ namespace UnityEngine
                 if (!box.IsLive || box.isTrigger || ReferenceEquals(box.gameObject, rb.gameObject)) continue;
                 Vector3 c = sc.WorldCenter, d = c - box.ClosestPoint(c);
                 float r = sc.WorldRadius;
-                if (d.sqrMagnitude >= r * r) continue;
-                Vector3 n, wc, h; Vector3[] ax; float push;
-                if (d.sqrMagnitude > 1e-8f) { n = d.normalized; push = r - d.magnitude; }
-                else { box.GetWorldBox(out wc, out ax, out h); n = ax[1]; push = r + h.y - Vector3.Dot(c - wc, ax[1]); }
-                rb.transform.position += n * push;
-                float vn = Vector3.Dot(rb.velocity, n);
-                if (vn < 0f) rb.velocity -= n * vn;
+                if (d.sqrMagnitude > (r + ContactOffset) * (r + ContactOffset)) continue;
+                if (d.sqrMagnitude < r * r)
+                {
+                    Vector3 n, wc, h; Vector3[] ax; float push;
+                    if (d.sqrMagnitude > 1e-8f) { n = d.normalized; push = r - d.magnitude; }
+                    else { box.GetWorldBox(out wc, out ax, out h); n = ax[1]; push = r + h.y - Vector3.Dot(c - wc, ax[1]); }
+                    rb.transform.position += n * push;
+                    float vn = Vector3.Dot(rb.velocity, n);
+                    if (vn < 0f) rb.velocity -= n * vn;
+                }
+                if (now.Add((sc, box)) && !s_Contacts.Contains((sc, box)))
+                    began.Add((sc, box, box.ClosestPoint(sc.WorldCenter)));
             }
         }
 
