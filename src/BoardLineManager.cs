@@ -278,6 +278,7 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
         mUBlockRate = config.U_BlockRate;
 
         BlockRangeX = config.BlockRangeX;
+        BoardSettingMovePosX = config.BlockSettingMovePosX;
         BlockSizeX = config.BlockSizeX;
         BlockSizeY = config.BlockSizeY;
         BlockSizeZ = config.BlockSizeZ;
@@ -529,7 +530,7 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
                     BrightJumpMat[0] = Material.Instantiate(NormalJumpMat[0]) as Material;
                     BrightJumpMat[1] = Material.Instantiate(NormalJumpMat[1]) as Material;
 
-                    BrightJumpMat[0].SetColor("_TintColor", new Color(blockShopData.JumpColorR1 / 255f, blockShopData.JumpColorG1 / 255f, blockShopData.JumpColorB1 / 255f, 20f / 255f));
+                    BrightJumpMat[0].SetColor("_TintColor", new Color(blockShopData.JumpColorR1 / 255f, blockShopData.JumpColorG1 / 255f, blockShopData.JumpColorB1 / 255f, 90f / 255f));
                 }
                 newLine.Effect.renderer.sharedMaterial.SetColor("_TintColor",
                     new Color(blockShopData.EffectColorR / 255f, blockShopData.EffectColorG / 255f, blockShopData.EffectColorB / 255f, 255f / 255f));

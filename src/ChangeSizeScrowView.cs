@@ -85,14 +85,13 @@ public class ChangeSizeScrowView : MonoBehaviour
         for (int i = 0; i < PicList.Count; ++i)
         {
             xVal = Mathf.Abs(PicList[i].transform.localPosition.x);
-            // A value exactly equal to StartChangePos falls through to the side branch and gets
-            // the full side scale.
+            // A value exactly equal to StartChangePos starts the blend, at the centre scale.
             if (xVal < StartChangePos)
             {
                 PicList[i].transform.localScale = Vector3.one * CenterScale;  
                 PicList[i].color = CenterColor * picColor[i];
             }
-            else if (xVal > StartChangePos && xVal < EndChangePos)
+            else if (xVal >= StartChangePos && xVal < EndChangePos)
             {
                 float t = (xVal - StartChangePos) / (EndChangePos - StartChangePos);
                 PicList[i].transform.localScale = Vector3.one * Mathf.Lerp(CenterScale,SideScale,t);

@@ -542,6 +542,7 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 		vp_Timer.In (2f, () => {
 			FinishEffectObj.SetActive (false);
 			rt.Release ();
+			Destroy (rt);
 		});
 
 

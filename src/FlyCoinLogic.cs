@@ -63,8 +63,8 @@ public class FlyCoinLogic : UIBase<FlyCoinLogic> {
 		dotSeq.Append (curPic.transform.DOScale (1f, 0.5f).SetEase (Ease.InOutCubic));
 
 		dotSeq.OnComplete (() => {
-			EnableCoinList.Remove(curPic);
-			DisableCoinList.Add(curPic);
+			if (EnableCoinList.Remove(curPic))
+				DisableCoinList.Add(curPic);
 			curPic.gameObject.SetActive (false);
 		});
 
@@ -102,8 +102,8 @@ public class FlyCoinLogic : UIBase<FlyCoinLogic> {
 
 			// On completion each coin goes back to the idle pool, so the sprites are reused.
 			dotSeq.OnComplete (() => {
-				EnableCoinList.Remove(curPic);
-				DisableCoinList.Add(curPic);
+				if (EnableCoinList.Remove(curPic))
+					DisableCoinList.Add(curPic);
 				curPic.gameObject.SetActive (false);
 			});
 

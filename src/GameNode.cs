@@ -31,6 +31,7 @@ public class GameNode : TweenRoot
   public struct PauseState
   {
     public bool state;
+    public bool kinematic;
     public Vector3 velocity;
     public Vector3 angularVelocity;
   }
@@ -127,9 +128,10 @@ public static class GameNode_Pause
       node.pause.state = true;
       node.pause.velocity = node.GetVelocity();
       node.pause.angularVelocity = node.GetAngularVelocity();
+      node.pause.kinematic = node.GetKinematic();
 
-      // SetKinematic(false) sets isKinematic, which freezes the body. Resume always leaves it
-      // non-kinematic, whatever it was before.
+      // SetKinematic(false) sets isKinematic, which freezes the body. Resume gives back the state
+      // saved here.
       node.SetKinematic(false);
       node.PauseTweens();
     }
@@ -141,8 +143,8 @@ public static class GameNode_Pause
     {
       node.pause.state = false;
 
-      node.SetKinematic(true);
-      // Velocities are restored after isKinematic is cleared, because a kinematic body ignores
+      node.SetKinematic(node.pause.kinematic);
+      // Velocities are restored after isKinematic is given back, because a kinematic body ignores
       // them.
       node.SetVelocity(node.pause.velocity);
       node.SetAngularVelocity(node.pause.angularVelocity);

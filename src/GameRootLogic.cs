@@ -126,13 +126,13 @@ public class GameRootLogic : UIBase<GameRootLogic>
     }
 
     /// <summary>
-    /// Moves both values by the same amount, so the gain skips the roll-up. The label is not
-    /// refreshed here; it changes only on the next Update step while target is still above current.
+    /// Moves both values by the same amount, so the gain skips the roll-up and shows at once.
     /// </summary>
     public void FlashAddScores(int val)
     {
         curScores += val;
         targetScores += val;
+        ScoresLabel.text = curScores.ToString();
     }
 
     void Update()
@@ -243,8 +243,9 @@ public class GameRootLogic : UIBase<GameRootLogic>
     /// </summary>
     public void UpdateFlyTime(int t)
     {
-        if(FlyTimeLabel.enabled == false)
+        if(FlyTimeLabel.enabled == false || mHideFlyTimer.Active)
         {
+            mHideFlyTimer.Cancel();
             FlyTimeLabel.enabled = true;
 
             for (int i = 0; i < FlyTweenList.Count; ++i)
@@ -274,13 +275,15 @@ public class GameRootLogic : UIBase<GameRootLogic>
                 maxTime = FlyTweenList[i].duration;
         }
 
-        // The label is disabled only after the longest reverse tween ends; until then
-        // UpdateFlyTime would not restart the tweens.
+        // The label is disabled only after the longest reverse tween ends; an UpdateFlyTime
+        // before then cancels it and shows the label again.
         vp_Timer.In(maxTime, delegate
         {
             FlyTimeLabel.enabled = false;
-        });
+        }, mHideFlyTimer);
     }
+
+    vp_Timer.Handle mHideFlyTimer = new vp_Timer.Handle();
 
     public void UpdateGold()
     {

@@ -308,6 +308,7 @@ public class GetRewardLogic : UIBase<GetRewardLogic>
     /// </summary>
     public void ResetBuy(SHOP_TYPE type, int val, bool canDouble, GameDefine.NoParamFunc close = null)
     {
+        GetLabelTipCount = false;
         mIsBuyType = true;
         OkBtnRoot.SetActive(false);
 
@@ -612,7 +613,7 @@ public class GetRewardLogic : UIBase<GetRewardLogic>
         // For gold the reward is granted again multiplied; Reset adds the new sum to the gold
         // already given.
         if (mCurType == SHOP_TYPE.GOLD)
-            Reset(mCurType, mCurVal * goldRate, false, onClose, false);
+            Reset(mCurType, mCurVal * goldRate, false, onClose, false, RestartGame);
         else if (mCurType == SHOP_TYPE.BALL)
         {
             // Balls use the 500 split and blocks the 1500 split to choose the 400 or 200 pool.
@@ -763,6 +764,7 @@ public class GetRewardLogic : UIBase<GetRewardLogic>
             Object.Destroy(curItemObj);
             curItemObj = null;
         }
+        curShopData = null;
 
         CloseUI(UIInfo.GetRewardRoot, delegate
         {

@@ -721,8 +721,8 @@ public class LotteryRootLogic : UIBase<LotteryRootLogic>
         if (tempTw2 != null)
             tempTw2.Kill(true);
         nextTrans.localPosition = new Vector3(0, 130, 0);
-        curTrans.DOLocalMove(new Vector3(0, -130, 0), moveTime);
-        nextTrans.DOLocalMove(Vector3.zero, moveTime).OnComplete(()=> {
+        tempTw1 = curTrans.DOLocalMove(new Vector3(0, -130, 0), moveTime);
+        tempTw2 = nextTrans.DOLocalMove(Vector3.zero, moveTime).OnComplete(()=> {
             if (func != null)
                 func();
         });

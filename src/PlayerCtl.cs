@@ -719,7 +719,8 @@ public class PlayerCtl : GameNode
                     curResetFlag = true;
                     mIsOnFloor = false;
                 } else if (yPos - hitInfo.point.y < 0.6f) {
-                    curResetFlag = true;
+                    mIsOnFloor = true;
+                    curResetFlag = false;
                 } else {
                     mIsOnFloor = false;
                     curResetFlag = false;

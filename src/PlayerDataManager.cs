@@ -570,7 +570,7 @@ public class PlayerDataManager {
                 // this never exits.
                 while (mDailyTaskValDic.ContainsKey(id) || isRepeat)
                 {
-                    id = (id - GameDefine.DailyTaskRandomMin + 1) % (GameDefine.DailyTaskRandomMax - GameDefine.DailyTaskRandomMin) + GameDefine.DailyTaskRandomMin;
+                    id = (id - GameDefine.DailyTaskRandomMin + 1) % (GameDefine.DailyTaskRandomMax - GameDefine.DailyTaskRandomMin + 1) + GameDefine.DailyTaskRandomMin;
                     data = DataManager.GetTaskDataById(id);
 
                     isRepeat = false;
@@ -651,6 +651,7 @@ public class PlayerDataManager {
 
     public void SetLevel(int level)
     {
+        mCurLevel = level;
         PlayerPrefs.SetInt("Level", mCurLevel);
     }
 
@@ -1030,7 +1031,7 @@ public class PlayerDataManager {
                     // Same stepping as the daily draw: move forward and wrap to TaskRandomMin
                     // until the id is unused.
                     while (mTaskValDic.ContainsKey(id)) {
-                        id = (id - GameDefine.TaskRandomMin + 1) % (GameDefine.TaskRandomMax - GameDefine.TaskRandomMin) + GameDefine.TaskRandomMin;
+                        id = (id - GameDefine.TaskRandomMin + 1) % (GameDefine.TaskRandomMax - GameDefine.TaskRandomMin + 1) + GameDefine.TaskRandomMin;
                     }
                     mTaskValDic.Add(id, 0);
                 }

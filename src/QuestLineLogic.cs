@@ -68,9 +68,9 @@ public class QuestLineLogic : MonoBehaviour
 
     public void OnClickFinishBtn()
     {
-        // Claim is checked again against current progress, so a row drawn earlier cannot claim
-        // before the goal is reached.
-        if (PlayerData.DailyTaskValDic[mCurTaskData.ID] >= mCurTaskData.Param)//可以领取
+        // Claim is checked again against the claimed flag and current progress, so a row drawn
+        // earlier cannot claim twice or before the goal is reached.
+        if (!PlayerData.DailyTaskFinishFlagDic[mCurTaskData.ID] && PlayerData.DailyTaskValDic[mCurTaskData.ID] >= mCurTaskData.Param)//可以领取
         {
             PlayerData.FinishDailyTask(mCurTaskData.ID);
             FinishObj.SetActive(true);

@@ -545,6 +545,7 @@ public class RankRootLogic : UIBase<RankRootLogic>
         HideInfo();
     }
     public void ShowInfo() {
+        mHideInfoTimer.Cancel();
         InfoRoot.SetActive(true);
         for (int i = 0; i < RankRewardTw.Count; i++) {
             RankRewardTw[i].ResetToBeginning();
@@ -561,8 +562,9 @@ public class RankRootLogic : UIBase<RankRootLogic>
         }
         vp_Timer.In(0.3f, delegate() {
             InfoRoot.SetActive(false);
-        });
+        }, mHideInfoTimer);
     }
+    vp_Timer.Handle mHideInfoTimer = new vp_Timer.Handle();
     public void OnClickCloseBtn() {
         CloseUI(UIInfo.RankRoot, delegate () {
             SingletonUnity<UIManager>.Instance.ShowUI(UIInfo.MainRoot, delegate (bool isOpen, object data) {

@@ -35,7 +35,7 @@ public class SceneManager : Controller
 
 	protected override void Awake()
 	{
-		if (mInstance != null) Destroy(gameObject);
+		if (mInstance != null) { Destroy(gameObject); return; }
 		mInstance = this;
 		base.Awake();
 	}

@@ -60,9 +60,9 @@ public class SelfLineRender : MonoBehaviour
                 }
                 else
                 {
-                    // The middle points use i/count, not i/(count-1); with 5 points the values run
-                    // 0, 0.2, 0.4, 0.6, then jump to 1 at the last point.
-                    num = Mathf.Clamp01((float)i / (float)count);
+                    // The middle points use i/(count-1); with 5 points the values run 0, 0.25,
+                    // 0.5, 0.75, 1.
+                    num = Mathf.Clamp01((float)i / (float)(count - 1));
                 }
             }
             // The ribbon always spreads along world X, whatever the direction of the path.

@@ -87,7 +87,14 @@ public class UIBase<T> : SingletonUnity<T> where T:SingletonUnity<T>
 				}
 			}
 			
-			t.AddOnFinished(OnClose);
+			if(t != null)
+			{
+				t.AddOnFinished(OnClose);
+			}
+			else
+			{
+				OnClose();
+			}
 		}
 		else
 		{
@@ -154,6 +161,10 @@ public class UIBase<T> : SingletonUnity<T> where T:SingletonUnity<T>
 			if(t != null)
 			{
 				t.AddOnFinished(OnShow);
+			}
+			else
+			{
+				OnShow();
 			}
 		}
 		else

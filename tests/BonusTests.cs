@@ -130,10 +130,10 @@ public class BonusTests
 	[Fact]
 	public void OnlyAFinishedQuestCanBeClaimedAndPaysItsReward()
 	{
-		// Rounds 2/2 and score 5000/5000 are done; trampolines 3/10 are not.
+		// Rounds 2/2 and score 5000/5000 are done; trampolines 3/10 are not. A claimed row pays once.
 		GameRun game = TodaysQuests("202_2;207_5000;201_3", "202_0;207_0;201_0;-777_0");
 		string output = game.Play("tap MainRoot/DailyTaskBtn", "wait 1", "screen", "tap Quest/Line2/FinishRoot/FinishBtn",
-			"tap Quest/Line0/FinishRoot/FinishBtn", "wait 2", "screen");
+			"tap Quest/Line0/FinishRoot/FinishBtn", "wait 2", "tap Quest/Line0/FinishRoot/FinishBtn", "wait 2", "screen");
 		Assert.Contains("tap: Quest/Line2/FinishRoot/FinishBtn is inactive", output);
 		string quests = GameRun.LastScreen(output);
 		Assert.Equal(999999999 + 50, Gold(quests));

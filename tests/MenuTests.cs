@@ -110,6 +110,22 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ResumeGivesAPausedBodyBackTheKinematicStateItHad()
+	{
+		Assert.True((bool)Isolated.Run("MenuTests", "PauseAndResumeKinematic"));
+	}
+
+	public static bool PauseAndResumeKinematic()
+	{
+		GameObject go = new GameObject("Node");
+		go.AddComponent<Rigidbody>().isKinematic = true;
+		GameNode node = go.AddComponent<GameNode>();
+		node.Pause();
+		node.Resume();
+		return go.rigidbody.isKinematic;
+	}
+
+	[Fact]
 	public void PauseOpensSettingsAndComesBackAndRestartsTheRoundOrGoesHome()
 	{
 		string[] screens = Screens(NewGame().Play(With(StartRound,
@@ -268,6 +284,29 @@ public class MenuTests
 		// Quitting runs OnApplicationQuit (notifications set) and saves the prefs.
 		Assert.Contains("[activity] notification 1", screens[2]);
 		Assert.Equal("1", game.Pref("OpenTimes"));
+	}
+
+	[Fact]
+	public void AScreenWhoseTweensTakeNoTimeStillClosesAndReleasesTheBackKey()
+	{
+		string[] screens = Screens((string)Isolated.Run("MenuTests", "SettingsWithInstantTweens", NewGame().Prefs));
+		Assert.Contains("[Setting]", screens[0]);
+		Assert.DoesNotContain("[Setting]", screens[1]);
+	}
+
+	// The settings screen, its show and close tweens set to take no time, opened and then closed
+	// by the back key.
+	public static string SettingsWithInstantTweens(string prefs)
+	{
+		GameObject screen = (GameObject)Resources.Load("UI/Setting");
+		screen.GetComponent<TweenScale>().duration = 0f;
+		screen.GetComponent<TweenAlpha>().duration = 0f;
+		GameHost host = new GameHost(prefs, 7);
+		host.Start();
+		string output = "";
+		foreach (string cmd in new[] { "wait 1", "tap MainRoot/SettingBtn", "wait 0.5", "screen", "key Escape", "wait 0.5", "screen" })
+			output += host.Run(cmd);
+		return output;
 	}
 
 	[Fact]

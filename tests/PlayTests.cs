@@ -145,6 +145,22 @@ public class PlayTests
 			{ "background", (GameObject.Find("SceneManager/BackGround").transform.position.z - t.position.z).ToString("0", CultureInfo.InvariantCulture) } };
 	}
 
+	/// <summary>
+	/// Builds the rows of an endless run up to index 60 without playing a frame; returns the x at
+	/// which each platform of a hard-mode row (the index before it past HardModeIndex) was placed.
+	/// </summary>
+	public static float[] HardModeBoards(string prefs)
+	{
+		File.WriteAllText(prefs, "{\"ints\":{\"GameType\":0}}");
+		GameHost host = new GameHost(prefs, 7);
+		host.Start();
+		host.Run("tap MainRoot/BottomStartBtn");
+		BoardLineManager boards = SceneManager.Instance.BoardManager;
+		while (boards.BoardIndex < 60) boards.RefreshBoardLine();
+		return UnityEngine.Object.FindObjectsOfType<BoardLine>().Where(b => b.CurIndex > ConfigItem.Instance.HardModeIndex + 1)
+			.Select(b => b.transform.position.x).ToArray();
+	}
+
 	// A sphere body carrying JumpPainter (red brush) falls from 3 above onto a 4x1x4 box at the
 	// origin, holding an InkCanvas or not; returns the paints, one "colour@point" a line, and what
 	// the scripts reported as errors.
@@ -223,6 +239,15 @@ public class PlayTests
 		// 60 points a second of play, plus the combo and air-time bonuses.
 		Assert.True(r["score"] > 60 * (r["seconds"] - 2), "score " + r["score"]);
 		Assert.InRange(r["distance"], r["z"] - 1, r["z"] + 1);
+	}
+
+	[Fact]
+	public void HardModePlatformsStartAtTheBuildCursorWithinTheirMoveRange()
+	{
+		float[] x = (float[])Isolated.Run("PlayTests", "HardModeBoards", Path.GetTempFileName());
+		Assert.NotEmpty(x);
+		Assert.All(x, v => Assert.InRange(v, -5f, 5f));
+		Assert.Contains(x, v => v != 0f);
 	}
 
 	// ---- job 5: lose ----

@@ -67,9 +67,9 @@ public class ShopTests
 	[Fact]
 	public void RewardScreenBuyOfferCostsItsPriceOrAVideoWhenGoldIsShort()
 	{
-		// After the second round the menu offers an item for gold.
+		// After the third round the menu offers an item for gold.
 		GameRun rich = NewGame("{\"ints\":{\"Level\":2,\"BestScores\":100000}}");
-		string[] s = Screens(rich.Play(Cmds(Round, Round, "screen", "tap Get/BuyBtnRoot/BuyBtn", "wait 2.5", "screen",
+		string[] s = Screens(rich.Play(Cmds(Round, Round, Round, "screen", "tap Get/BuyBtnRoot/BuyBtn", "wait 2.5", "screen",
 			"tap Get/OkBtnRoot/OkBtn", "wait 1")));
 		string offer = s[s.Length - 2], bought = s[s.Length - 1];
 		Assert.Matches("\"GET (BALL|BLOCK)!\"", offer);
@@ -84,7 +84,7 @@ public class ShopTests
 
 		// Too little gold: no buy button, the video gives the item and the gold stays.
 		GameRun poor = NewGame("{\"ints\":{\"Gold\":100,\"Level\":2,\"BestScores\":100000}}");
-		s = Screens(poor.Play(Cmds(Round, Round, "screen", "tap Get/BuyBtnRoot/BuyBtn", "tap Get/AdsBtnRoot/AdsBtn", "wait 2.5", "screen")));
+		s = Screens(poor.Play(Cmds(Round, Round, Round, "screen", "tap Get/BuyBtnRoot/BuyBtn", "tap Get/AdsBtnRoot/AdsBtn", "wait 2.5", "screen")));
 		offer = s[s.Length - 2];
 		bought = s[s.Length - 1];
 		Assert.Contains("\"FREE\"", offer);
@@ -92,6 +92,14 @@ public class ShopTests
 		Assert.Matches("\"NEW (BALL|BLOCK)!\"", bought);
 		Assert.Equal(Gold(offer), Gold(bought));
 		Assert.Equal(3, poor.Pref("Items").Split('_').Length);
+
+		// An offer turned down is not given by the next reward's OK: no item is added to the owned ones.
+		GameRun declined = NewGame("{\"ints\":{\"Level\":2,\"BestScores\":100000}}");
+		s = Screens(declined.Play(Cmds(Round, Round, Round, "screen", "tap Get/BuyBtnRoot/BuyThanksBtn", "wait 1",
+			"tap MainRoot/StarBtn", "wait 1.5", "tap Get/AdsBtnRoot/ThanksBtn", "wait 1", "screen")));
+		Assert.Contains("Get/BuyBtnRoot/BuyThanksBtn", s[0]);
+		Assert.Equal(Gold(s[0]) + 50, Gold(s[1]));
+		Assert.Null(declined.Pref("Items"));
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Replacement for vp_Timer: In(delay, callback[, handle]) runs the callback after delay seconds of game time (paused by timeScale 0).
+// Replacement for vp_Timer: In(delay, callback[, handle]) runs the callback after delay seconds of game time (paused by timeScale 0); a handle cancels it or tells whether it is still pending.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,6 +10,8 @@ public class vp_Timer : MonoBehaviour
     public class Handle
     {
         internal Event evt;
+
+        public bool Active { get { return evt != null && !evt.done; } }
 
         public void Cancel()
         {
