@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 
 public class GameRun
@@ -14,6 +15,16 @@ public class GameRun
 	/// <summary>Runs one start of the game with these commands, then quit. Fails on a script exception.</summary>
 	public string Play(params string[] commands)
 	{
+		// At start the leaderboard's rivals draw from Random by how far the clock is into the rank
+		// round. A round begun 100 s before a new game's first start keeps those draws, and so the
+		// boards that follow, the same from run to run.
+		JsonObject saved = File.Exists(Prefs) ? JsonNode.Parse(File.ReadAllText(Prefs)).AsObject() : new JsonObject();
+		JsonObject strings = (JsonObject)(saved["strings"] ??= new JsonObject());
+		if (strings["LastAwardTime"] == null)
+		{
+			strings["LastAwardTime"] = (DateTime.Now.Ticks / TimeSpan.TicksPerSecond - 100).ToString();
+			File.WriteAllText(Prefs, saved.ToJsonString());
+		}
 		ProcessStartInfo psi = new ProcessStartInfo("dotnet")
 		{
 			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
