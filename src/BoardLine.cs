@@ -20,10 +20,10 @@ public class BoardLine : BlockRoot
         this.collider2.enabled = true;
         // 15.63 is one unit of length along the lane. Both boxes span index units plus 10 and are
         // centred to cover them.
-        this.collider1.center = new Vector3(0f, -0.6f, 15.63f * (float)(index - 1) / 2f);
-        this.collider1.size = new Vector3(xSize, 2f, 15.63f * (float)index + 10f);
-        this.collider2.center = new Vector3(0f, 0f, 15.63f * (float)(index - 1) / 2f);
-        this.collider2.size = new Vector3(xSize, 2f, 15.63f * (float)index + 10f);
+        this.collider1.center = new Vector3(0f, -0.6f, 15.63f * (index - 1) / 2f);
+        this.collider1.size = new Vector3(xSize, 2f, 15.63f * index + 10f);
+        this.collider2.center = new Vector3(0f, 0f, 15.63f * (index - 1) / 2f);
+        this.collider2.size = new Vector3(xSize, 2f, 15.63f * index + 10f);
     }
     public virtual void DisableColliders()
     {
@@ -58,7 +58,7 @@ public class BoardLine : BlockRoot
         this.HeadObj.SetActive(show);
         this.TopObj.SetActive(show);
         // The length the head grows along the row, 12 per block.
-        this.c = (float)count * 12f;
+        this.c = count * 12f;
         this.TopObj.transform.localPosition = Vector3.zero;
         this.isShowHead = show;
     }

@@ -887,7 +887,7 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
 			BoardIndex++;
 			// In hard mode the platform width is random between 4 and BlockSizeX; otherwise it is
 			// always BlockSizeX.
-			Vector3 size = new Vector3(isHardMode ? Random.Range(4.0f, (float)BlockSizeX) : (float)(BlockSizeX), BlockSizeY, BlockSizeZ);
+			Vector3 size = new Vector3(isHardMode ? Random.Range(4.0f, BlockSizeX) : BlockSizeX, BlockSizeY, BlockSizeZ);
 			
 			if(!FinishFlag)
             {
@@ -1067,7 +1067,7 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
 									item.transform.parent = line.transform;
 									// Coins step down 10 and forward 12 per 15.62 units of k,
 									// which follows the platform slope.
-									item.transform.localPosition = new Vector3(randomOffset, 0.5f - (float)k / 15.62f * 10, (float)((k + leftIndex * 2) / 15.62f * 12f));
+									item.transform.localPosition = new Vector3(randomOffset, 0.5f - k / 15.62f * 10, (k + leftIndex * 2) / 15.62f * 12f);
 								}
 							}
 						}

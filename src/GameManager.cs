@@ -66,7 +66,7 @@ public class GameManager : SingletonDontDestoryUnity<GameManager>
         int _Type = (int)CurGameType;
         // This must match the number of GAME_TYPE members, or cycling skips or produces undefined
         // modes.
-        int _Cout = (int)2;
+        int _Cout = 2;
         if (right)
         {
             _Type =(_Type + 1 ) % _Cout ;
