@@ -12,18 +12,18 @@ public class BoardLine : BlockRoot
     public GameObject HeadObj;
     public GameObject TopObj;
     private bool isShowHead;
-    private float c;
-    private float temp = 1.3025f;
-    public virtual void EnableColliders(int index, float xSize)
+    private float topMoveLength;
+    private float topMoveRate = 1.3025f;
+    public virtual void EnableColliders(int boardCount, float xSize)
     {
         this.collider1.enabled = true;
         this.collider2.enabled = true;
-        // 15.63 is one unit of length along the lane. Both boxes span index units plus 10 and are
+        // 15.63 is one unit of length along the lane. Both boxes span boardCount units plus 10 and are
         // centred to cover them.
-        this.collider1.center = new Vector3(0f, -0.6f, 15.63f * (index - 1) / 2f);
-        this.collider1.size = new Vector3(xSize, 2f, 15.63f * index + 10f);
-        this.collider2.center = new Vector3(0f, 0f, 15.63f * (index - 1) / 2f);
-        this.collider2.size = new Vector3(xSize, 2f, 15.63f * index + 10f);
+        this.collider1.center = new Vector3(0f, -0.6f, 15.63f * (boardCount - 1) / 2f);
+        this.collider1.size = new Vector3(xSize, 2f, 15.63f * boardCount + 10f);
+        this.collider2.center = new Vector3(0f, 0f, 15.63f * (boardCount - 1) / 2f);
+        this.collider2.size = new Vector3(xSize, 2f, 15.63f * boardCount + 10f);
     }
     public virtual void DisableColliders()
     {
@@ -58,7 +58,7 @@ public class BoardLine : BlockRoot
         this.HeadObj.SetActive(show);
         this.TopObj.SetActive(show);
         // The length the head grows along the row, 12 per block.
-        this.c = count * 12f;
+        this.topMoveLength = count * 12f;
         this.TopObj.transform.localPosition = Vector3.zero;
         this.isShowHead = show;
     }
@@ -79,13 +79,13 @@ public class BoardLine : BlockRoot
         base.Update();
         if (this.isShowHead)
         {
-            // The top object follows ShowDis past the row start, scaled by temp, until it passes
-            // start plus c.
+            // The top object follows ShowDis past the row start, scaled by topMoveRate, until it
+            // passes start plus topMoveLength.
             if (Player2.ShowDis > this.TopObj.transform.parent.position.z)
             {
-                if (Player2.ShowDis < this.TopObj.transform.parent.position.z + this.c)
+                if (Player2.ShowDis < this.TopObj.transform.parent.position.z + this.topMoveLength)
                 {
-                    float z = (Player2.ShowDis - this.TopObj.transform.parent.position.z) * this.temp;
+                    float z = (Player2.ShowDis - this.TopObj.transform.parent.position.z) * this.topMoveRate;
                     this.TopObj.transform.localPosition = new Vector3(0f, 0f, z);
                 }
             }
