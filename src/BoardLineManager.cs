@@ -360,30 +360,30 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
 		if(item == null)
 		{
             GameObject prefab = ResourcesManager.LoadAndInstantiate("GameItems/TrampolineBlock") as GameObject;
-			TrampolineBlock newLine = prefab.GetComponent<TrampolineBlock>();
-			newLine.ItemType = GAME_ITEM.TRAMPOLINE;
+			TrampolineBlock newTrampoline = prefab.GetComponent<TrampolineBlock>();
+			newTrampoline.ItemType = GAME_ITEM.TRAMPOLINE;
 			// The first trampoline's material is kept so that every clone renders with the same
 			// shared material.
-			TrampoLineMat = newLine.Mat;
+			TrampoLineMat = newTrampoline.Mat;
 
             ShopData blockShopData = DataManager.GetShopDataById(GameManager.Instance.PlayerData.BlockId);
 			 
-			return newLine;
+			return newTrampoline;
 		}
 		//cycle instance
 		else
 		{
 			GameObject obj = GameObject.Instantiate(item.gameObject) as GameObject;
-			TrampolineBlock line = obj.GetComponent<TrampolineBlock>();
-			line.ItemType = GAME_ITEM.TRAMPOLINE;
-			line.MRender.sharedMaterial = TrampoLineMat;
-			return line;
+			TrampolineBlock trampoline = obj.GetComponent<TrampolineBlock>();
+			trampoline.ItemType = GAME_ITEM.TRAMPOLINE;
+			trampoline.MRender.sharedMaterial = TrampoLineMat;
+			return trampoline;
 		}
 	}
 	
-	public void DestroyTrampoline(TrampolineBlock line)
+	public void DestroyTrampoline(TrampolineBlock trampoline)
 	{
-		GameObject.Destroy(line.gameObject);
+		GameObject.Destroy(trampoline.gameObject);
 	}
 	
 	
@@ -394,23 +394,23 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
 		if(item == null)
 		{
             GameObject prefab = ResourcesManager.LoadAndInstantiate("GameItems/BoosterBlock") as GameObject;
-			BoosterBlock newLine = prefab.GetComponent<BoosterBlock>();
-			newLine.ItemType = GAME_ITEM.BOOSTER;
-			return newLine;
+			BoosterBlock newBooster = prefab.GetComponent<BoosterBlock>();
+			newBooster.ItemType = GAME_ITEM.BOOSTER;
+			return newBooster;
 		}
 		//cycle instance
 		else
 		{
 			GameObject obj = GameObject.Instantiate(item.gameObject) as GameObject;
-			BoosterBlock line = obj.GetComponent<BoosterBlock>();
-			line.ItemType = GAME_ITEM.BOOSTER;
-			return line;
+			BoosterBlock booster = obj.GetComponent<BoosterBlock>();
+			booster.ItemType = GAME_ITEM.BOOSTER;
+			return booster;
 		}
 	}
 	
-	public void DestroyBoosterBlock(BoosterBlock line)
+	public void DestroyBoosterBlock(BoosterBlock booster)
 	{
-		GameObject.Destroy(line.gameObject);
+		GameObject.Destroy(booster.gameObject);
 	}
     
 	
@@ -420,23 +420,23 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
 		if(item == null)
 		{
             GameObject prefab = ResourcesManager.LoadAndInstantiate("GameItems/GoldItem") as GameObject;
-			GoldItem newLine = prefab.GetComponent<GoldItem>();
-			newLine.ItemType = GAME_ITEM.GOLD_ITEM;
-			return newLine;
+			GoldItem newGold = prefab.GetComponent<GoldItem>();
+			newGold.ItemType = GAME_ITEM.GOLD_ITEM;
+			return newGold;
 		}
 		//cycle instance
 		else
 		{
 			GameObject obj = GameObject.Instantiate(item.gameObject) as GameObject;
-			GoldItem line = obj.GetComponent<GoldItem>();
-			line.ItemType = GAME_ITEM.GOLD_ITEM;
-			return line;
+			GoldItem gold = obj.GetComponent<GoldItem>();
+			gold.ItemType = GAME_ITEM.GOLD_ITEM;
+			return gold;
 		}
 	}
 	
-	public void DestroyGoldItem(GoldItem line)
+	public void DestroyGoldItem(GoldItem gold)
 	{
-		GameObject.Destroy(line.gameObject);
+		GameObject.Destroy(gold.gameObject);
 	}
 
 	public GameObject CreatePillarPool(object data, GameObject item)
@@ -458,9 +458,9 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
 				
 	}
 	
-	public void DestroyPillarPool(GameObject line)
+	public void DestroyPillarPool(GameObject pillar)
 	{
-		GameObject.Destroy(line.gameObject);
+		GameObject.Destroy(pillar.gameObject);
 	}
 
 
@@ -823,7 +823,7 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
 		
 		int randomRange = Random.Range(5, 11);
 
-		float cuzXPos = Random.Range(0.5f, 1f);
+		float xStepRate = Random.Range(0.5f, 1f);
 		
 		
 		bool isHighJump = false;
@@ -1139,17 +1139,17 @@ public class BoardLineManager : SingletonUnity<BoardLineManager> {
 							// Near either edge of BlockRangeX the cursor always moves inward.
 							// Elsewhere it moves a random direction by a random 0.5–1 of the
 							// width, clamped to the range.
-							if(mCurXPos < -BlockRangeX + size.x * cuzXPos)
+							if(mCurXPos < -BlockRangeX + size.x * xStepRate)
 							{
-								mCurXPos += size.x * cuzXPos;
+								mCurXPos += size.x * xStepRate;
 							}
-							else if(mCurXPos > BlockRangeX - size.x * cuzXPos)
+							else if(mCurXPos > BlockRangeX - size.x * xStepRate)
 							{
-								mCurXPos -= size.x * cuzXPos;
+								mCurXPos -= size.x * xStepRate;
 							}
 							else
 							{
-								mCurXPos = Mathf.Clamp(mCurXPos + size.x * cuzXPos * randomXSign, -BlockRangeX, BlockRangeX);
+								mCurXPos = Mathf.Clamp(mCurXPos + size.x * xStepRate * randomXSign, -BlockRangeX, BlockRangeX);
 							}
 						}
 					}
