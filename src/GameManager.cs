@@ -66,10 +66,10 @@ public class GameManager : SingletonDontDestoryUnity<GameManager>
         int _Type = (int)CurGameType;
         // This must match the number of GAME_TYPE members, or cycling skips or produces undefined
         // modes.
-        int _Cout = 2;
+        int typeCount = 2;
         if (right)
         {
-            _Type =(_Type + 1 ) % _Cout ;
+            _Type =(_Type + 1 ) % typeCount ;
             CurGameType = (GAME_TYPE)_Type;
             PlayerPrefs.SetInt("GameType", _Type);
         }
@@ -77,7 +77,7 @@ public class GameManager : SingletonDontDestoryUnity<GameManager>
         {
             // Adding the count before the modulo keeps the result non-negative, for example
             // ENDLESS (0) gives (0 - 1 + 2) % 2 = 1, which is LEVEL.
-            _Type = (_Type - 1 + _Cout) % _Cout;
+            _Type = (_Type - 1 + typeCount) % typeCount;
             CurGameType = (GAME_TYPE)_Type;
             PlayerPrefs.SetInt("GameType", _Type);
         }

@@ -708,8 +708,8 @@ public class PlayerCtl : GameNode
             float yPos = transform.position.y + rigidbody.velocity.y * Time.fixedDeltaTime;
             // The rays cast along the velocity without its sideways part, so steering does not
             // tilt them.
-            Vector3 rightDir = rigidbody.velocity - Vector3.right * rigidbody.velocity.x;
-            Vector3 trueDir = rightDir.normalized;
+            Vector3 yzVelocity = rigidbody.velocity - Vector3.right * rigidbody.velocity.x;
+            Vector3 trueDir = yzVelocity.normalized;
             // Two rays are cast 0.5 to each side of the centre, and the left one is tried first.
             // Only the block-floor layer is in the mask.
             if (Physics.Raycast(transform.position - Vector3.right * 0.5f, trueDir, out hitInfo, 1000f, floorLayer)) {
