@@ -57,8 +57,7 @@ public class GameManager : SingletonDontDestoryUnity<GameManager>
     public void InitGameType()
     {
         // With no saved value, LEVEL is the starting mode.
-        var _Type = PlayerPrefs.GetInt("GameType",(int)GAME_TYPE.LEVEL);
-        CurGameType = (GAME_TYPE)_Type;
+        CurGameType = (GAME_TYPE)PlayerPrefs.GetInt("GameType",(int)GAME_TYPE.LEVEL);
     }
 
     public static void SetGameType(bool right)

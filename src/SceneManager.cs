@@ -77,8 +77,7 @@ public class SceneManager : Controller
 				{
 					// OpenGameFlag is set only by a start with a bonus day (count >= 0); the next
 					// start without one shows the quest screen once and clears it.
-					int s = PlayerPrefs.GetInt("OpenGameFlag", 0);
-					if (s == 1)
+					if (PlayerPrefs.GetInt("OpenGameFlag", 0) == 1)
 					{
 						PlayerPrefs.SetInt("OpenGameFlag", 0);
 						um.ShowUI(UIInfo.QuestRoot, (bool isSuccess, object userData) =>
