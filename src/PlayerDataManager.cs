@@ -9,14 +9,14 @@ public class PlayerDataManager {
         sb = new System.Text.StringBuilder(512);
         // Every lottery category starts out available. FlashLotteryList removes a category once
         // the player owns every item in it.
-        List<LOTTERY_ITEM_TYPE> m1 = new List<LOTTERY_ITEM_TYPE>();
-        m1.Add(LOTTERY_ITEM_TYPE.BALL_200);
-        m1.Add(LOTTERY_ITEM_TYPE.BALL_400);
-        m1.Add(LOTTERY_ITEM_TYPE.GOLD_50);
-        m1.Add(LOTTERY_ITEM_TYPE.GOLD_100);
-        m1.Add(LOTTERY_ITEM_TYPE.BLOCK_200);
-        m1.Add(LOTTERY_ITEM_TYPE.BLOCK_400);
-        mLotteryItemTypeList = m1;
+        List<LOTTERY_ITEM_TYPE> lotteryTypes = new List<LOTTERY_ITEM_TYPE>();
+        lotteryTypes.Add(LOTTERY_ITEM_TYPE.BALL_200);
+        lotteryTypes.Add(LOTTERY_ITEM_TYPE.BALL_400);
+        lotteryTypes.Add(LOTTERY_ITEM_TYPE.GOLD_50);
+        lotteryTypes.Add(LOTTERY_ITEM_TYPE.GOLD_100);
+        lotteryTypes.Add(LOTTERY_ITEM_TYPE.BLOCK_200);
+        lotteryTypes.Add(LOTTERY_ITEM_TYPE.BLOCK_400);
+        mLotteryItemTypeList = lotteryTypes;
 
         // A value of -1 means there is no pending equip and no random pick yet. The BallId and
         // BlockId getters test for a value below 0.
@@ -432,13 +432,13 @@ public class PlayerDataManager {
         DailyTaskDayCount = PlayerPrefs.GetInt("DailyTaskDayCount");
         // Dividing the timestamp by 86400 turns it into a day index. Daily tasks persist only
         // while the saved index equals today's.
-        int curDayTick1 = (int)(TimeTools.GetCurSystemTimeTicks() / 86400);
-        if (DailyTaskDayCount == curDayTick1)
+        int curDay = (int)(TimeTools.GetCurSystemTimeTicks() / 86400);
+        if (DailyTaskDayCount == curDay)
         {
             // The flag string holds the three task ids plus DAILY_TASK_FINISH_ALL_ID, each
             // followed by 1 or 0. A missing or empty string would make int.Parse throw here.
-            string tasks = PlayerPrefs.GetString("DailyTaskFinishFlag");
-            foreach (string s in tasks.Split(';'))
+            string flags = PlayerPrefs.GetString("DailyTaskFinishFlag");
+            foreach (string s in flags.Split(';'))
             {
                 string[] ss = s.Split('_');
                 DailyTaskFinishFlagDic.Add(int.Parse(ss[0]), int.Parse(ss[1]) == 1);
@@ -448,9 +448,9 @@ public class PlayerDataManager {
             mDailyTaskDataList.Clear();
 
             {
-                string tasks1 = PlayerPrefs.GetString("DailyTask", string.Empty);
-                if (!string.IsNullOrEmpty(tasks1)) {
-                    string[] ss = tasks1.Split(';');
+                string tasks = PlayerPrefs.GetString("DailyTask", string.Empty);
+                if (!string.IsNullOrEmpty(tasks)) {
+                    string[] ss = tasks.Split(';');
                     for (int i = 0; i < ss.Length; i++) {
                         string[] ss2 = ss[i].Split('_');
                         int taskId = int.Parse(ss2[0]);
@@ -520,8 +520,8 @@ public class PlayerDataManager {
     /// </summary>
     public bool CheckDailyTask()
     {
-        int curDayTick1 = (int)(TimeTools.GetCurSystemTimeTicks() / 86400);
-        if (DailyTaskDayCount == curDayTick1)
+        int curDay = (int)(TimeTools.GetCurSystemTimeTicks() / 86400);
+        if (DailyTaskDayCount == curDay)
         {
             return false;
         }
