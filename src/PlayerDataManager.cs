@@ -603,8 +603,7 @@ public class PlayerDataManager {
         if (mNotGetBlock400List.Count == 0) {
             mLotteryItemTypeList.Remove(LOTTERY_ITEM_TYPE.BLOCK_400);
             for (int i = 0; i < ConfigData.LotteryRate1.Count; i++) {
-                KeyValuePair<LOTTERY_ITEM_TYPE, int> kv = ConfigData.LotteryRate1[i];
-                if (kv.Key == LOTTERY_ITEM_TYPE.BLOCK_400) {
+                if (ConfigData.LotteryRate1[i].Key == LOTTERY_ITEM_TYPE.BLOCK_400) {
                     ConfigData.LotteryRate1.RemoveAt(i);
                     break;
                 }
