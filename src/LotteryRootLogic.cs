@@ -708,7 +708,7 @@ public class LotteryRootLogic : UIBase<LotteryRootLogic>
         UpdateBtn();
     }
 
-    Tween tempTw1, tempTw2;
+    Tween curMoveTw, nextMoveTw;
 
     /// <summary>
     /// The next wheel starts 130 units above centre and slides to centre while the current wheel
@@ -716,13 +716,13 @@ public class LotteryRootLogic : UIBase<LotteryRootLogic>
     /// </summary>
     public void ChangeLottery(Transform curTrans,Transform nextTrans,float moveTime,GameDefine.NoParamFunc func)
     {
-        if (tempTw1 != null)
-            tempTw1.Kill(true);
-        if (tempTw2 != null)
-            tempTw2.Kill(true);
+        if (curMoveTw != null)
+            curMoveTw.Kill(true);
+        if (nextMoveTw != null)
+            nextMoveTw.Kill(true);
         nextTrans.localPosition = new Vector3(0, 130, 0);
-        tempTw1 = curTrans.DOLocalMove(new Vector3(0, -130, 0), moveTime);
-        tempTw2 = nextTrans.DOLocalMove(Vector3.zero, moveTime).OnComplete(()=> {
+        curMoveTw = curTrans.DOLocalMove(new Vector3(0, -130, 0), moveTime);
+        nextMoveTw = nextTrans.DOLocalMove(Vector3.zero, moveTime).OnComplete(()=> {
             if (func != null)
                 func();
         });

@@ -141,8 +141,8 @@ public class ShopRootLogic : UIBase<ShopRootLogic>
 		// 7 more, giving 11. Extra slots are never destroyed, only hidden.
 		if(ShopItemList.Count < dataList.Count + 1)
 		{
-			int buyCount = dataList.Count - ShopItemList.Count + 1;
-			for(int i = 0; i < buyCount; i++)
+			int addCount = dataList.Count - ShopItemList.Count + 1;
+			for(int i = 0; i < addCount; i++)
 			{
 				GameObject temp = Instantiate(ShopItemList[0].gameObject) as GameObject;
 				temp.transform.parent = ShopItemList[0].transform.parent;
