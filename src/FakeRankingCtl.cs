@@ -187,29 +187,29 @@ public class FakeRankingCtl : MonoBehaviour
     /// </summary>
     public bool StopRankTest()
     {
-        long num = (TimeTools.GetCurSystemTimeTicks() - this.mLastStopRankTime) / (long)FakeRankingCtl.STOP_RANK_INTERVAL;
-        if (num > 0L)
+        long passedSteps = (TimeTools.GetCurSystemTimeTicks() - this.mLastStopRankTime) / (long)FakeRankingCtl.STOP_RANK_INTERVAL;
+        if (passedSteps > 0L)
         {
-            int num2 = FakeRankingCtl.AWARD_INTERVAL / FakeRankingCtl.STOP_RANK_INTERVAL;
-            int num3 = 0;
+            int maxStopped = FakeRankingCtl.AWARD_INTERVAL / FakeRankingCtl.STOP_RANK_INTERVAL;
+            int stoppedCount = 0;
             for (int i = 0; i < this.mRankValList.Count; i++)
             {
                 if (this.mRankValList[i].IsStop)
                 {
-                    num3++;
+                    stoppedCount++;
                 }
             }
             // With 300/30 at most 10 rivals can be stopped; ones already stopped count toward that
             // limit.
-            int num4 = Mathf.Min(num2 - num3, (int)num);
-            for (int j = 0; j < num4; j++)
+            int stopCount = Mathf.Min(maxStopped - stoppedCount, (int)passedSteps);
+            for (int j = 0; j < stopCount; j++)
             {
-                int num5 = UnityEngine.Random.Range(0, this.mRankValList.Count);
+                int startIndex = UnityEngine.Random.Range(0, this.mRankValList.Count);
                 for (int k = 0; k < this.mRankValList.Count; k++)
                 {
                     // Starts at a random row and wraps round, skipping the player and rivals
                     // already stopped.
-                    int index = (k + num5) % this.mRankValList.Count;
+                    int index = (k + startIndex) % this.mRankValList.Count;
                     if (this.mRankValList[index].Type != 0 && !this.mRankValList[index].IsStop)
                     {
                         // A rival is frozen at the value it had at its own stop time in the round,
@@ -251,9 +251,9 @@ public class FakeRankingCtl : MonoBehaviour
     /// </summary>
     private List<RankData> GetRankDatas()
     {
-        string @string = PlayerPrefs.GetString("RankData", string.Empty);
+        string savedRows = PlayerPrefs.GetString("RankData", string.Empty);
         List<RankData> list = new List<RankData>();
-        if (string.IsNullOrEmpty(@string))
+        if (string.IsNullOrEmpty(savedRows))
         {
             List<string> aIName = this.GetAIName();
             for (int i = 0; i < aIName.Count; i++)
@@ -261,7 +261,7 @@ public class FakeRankingCtl : MonoBehaviour
                 // Rows 0 to 9 are Type 1, rows 10 to 15 Type 2, and the rest Type 3.
                 if (i < 10)
                 {
-                    float num = UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)FakeRankingCtl.BEGIN_SCORES;
+                    float unusedScore = UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)FakeRankingCtl.BEGIN_SCORES;
                     list.Add(new RankData(aIName[i], Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)FakeRankingCtl.BEGIN_SCORES), 1));
                 }
                 else if (i < 16)
@@ -279,27 +279,26 @@ public class FakeRankingCtl : MonoBehaviour
         {
             // Each saved row holds Name|Target|Cur|Type|ChangeCount, with rows joined by '~'. A
             // name containing either character breaks parsing on load.
-            string[] array = @string.Split(new char[]
+            string[] rows = savedRows.Split(new char[]
             {
                 '~'
             });
-            string[] array2 = array;
-            for (int j = 0; j < array2.Length; j++)
+            for (int j = 0; j < rows.Length; j++)
             {
-                string entry = array2[j];
+                string entry = rows[j];
                 char[] separator = new char[]
                 {
                     '|'
                 };
-                string[] array3 = entry.Split(separator);
-                list.Add(new RankData(array3[0], int.Parse(array3[1]), int.Parse(array3[2]), int.Parse(array3[3]), int.Parse(array3[4])));
+                string[] fields = entry.Split(separator);
+                list.Add(new RankData(fields[0], int.Parse(fields[1]), int.Parse(fields[2]), int.Parse(fields[3]), int.Parse(fields[4])));
             }
         }
         // Gives the ticks that have passed in the current round.
-        long curAwardTime = (long)FakeRankingCtl.AWARD_INTERVAL - this.GetCurAwardTime();
+        long passedTime = (long)FakeRankingCtl.AWARD_INTERVAL - this.GetCurAwardTime();
         for (int k = 0; k < list.Count; k++)
         {
-            list[k].UpdateCur(curAwardTime, (list[k].Type != 1) ? this.PlayerData.BestScores : this.mLastTimeScores);
+            list[k].UpdateCur(passedTime, (list[k].Type != 1) ? this.PlayerData.BestScores : this.mLastTimeScores);
         }
         list.Sort((RankData x, RankData y) => y.CurVal - x.CurVal);
         return list;
@@ -373,16 +372,16 @@ public class FakeRankingCtl : MonoBehaviour
             return false;
         }
         this.mLastFlashTime = TimeTools.GetCurSystemTimeTicks();
-        long num = (long)FakeRankingCtl.AWARD_INTERVAL - this.GetCurAwardTime();
+        long passedTime = (long)FakeRankingCtl.AWARD_INTERVAL - this.GetCurAwardTime();
         if (isForceFlashFinish)
         {
-            num = (long)FakeRankingCtl.AWARD_INTERVAL;
+            passedTime = (long)FakeRankingCtl.AWARD_INTERVAL;
         }
         if (this.mRewardIndex == -1)
         {
             for (int i = 0; i < this.mRankValList.Count; i++)
             {
-                this.mRankValList[i].UpdateCur(num, (this.mRankValList[i].Type != 1) ? this.PlayerData.BestScores : this.mLastTimeScores);
+                this.mRankValList[i].UpdateCur(passedTime, (this.mRankValList[i].Type != 1) ? this.PlayerData.BestScores : this.mLastTimeScores);
             }
         }
         else
@@ -390,7 +389,7 @@ public class FakeRankingCtl : MonoBehaviour
             // While a reward is waiting, every row is measured against last round's score.
             for (int j = 0; j < this.mRankValList.Count; j++)
             {
-                this.mRankValList[j].UpdateCur(num, this.mLastTimeScores);
+                this.mRankValList[j].UpdateCur(passedTime, this.mLastTimeScores);
             }
         }
         this.mRankValList.Sort((RankData x, RankData y) => y.CurVal - x.CurVal);
@@ -460,7 +459,7 @@ public class FakeRankingCtl : MonoBehaviour
         {
             if (i < 10)
             {
-                float num = UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)this.mLastTimeScores;
+                float unusedScore = UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)this.mLastTimeScores;
                 this.mRankValList.Add(new RankData(aIName[i], Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)this.mLastTimeScores), 1));
                 // Each rival starts partway in, at half a flash interval, so the first view is not
                 // all at the low value.

@@ -82,30 +82,28 @@ public class RankData
                 // lowered.
                 if ((float)(timeVal / (long)FakeRankingCtl.SAVE_RANK_INTERVAL) > (float)this.ChangeCount)
                 {
-                    float num = UnityEngine.Random.Range(FakeRankingCtl.RankRate21, FakeRankingCtl.RankRate22) * (float)sc;
-                    int num2 = Mathf.FloorToInt(num);
-                    this.TargetVal = Mathf.Max(this.TargetVal, num2);
+                    int newTarget = Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate21, FakeRankingCtl.RankRate22) * (float)sc);
+                    this.TargetVal = Mathf.Max(this.TargetVal, newTarget);
                     this.ChangeCount = (int)(timeVal / (long)FakeRankingCtl.SAVE_RANK_INTERVAL);
                 }
-                int num3 = Mathf.FloorToInt(((float)this.TargetVal - FakeRankingCtl.RankSourceRate1 * (float)sc) * Mathf.Min(FakeRankingCtl.RankTimeRate, FakeRankingCtl.RankTimeRate * (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + FakeRankingCtl.RankSourceRate1 * (float)sc);
+                int newCur = Mathf.FloorToInt(((float)this.TargetVal - FakeRankingCtl.RankSourceRate1 * (float)sc) * Mathf.Min(FakeRankingCtl.RankTimeRate, FakeRankingCtl.RankTimeRate * (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + FakeRankingCtl.RankSourceRate1 * (float)sc);
                 // Adds up to 999 random points. The max with the old value means the shown score
                 // never goes down.
-                num3 += UnityEngine.Random.Range(0, 1000);
-                this.CurVal = Mathf.Max(this.CurVal, num3);
+                newCur += UnityEngine.Random.Range(0, 1000);
+                this.CurVal = Mathf.Max(this.CurVal, newCur);
             }
         }
         else if (this.Type == 3 && !this.IsStop)
         {
             if ((float)(timeVal / (long)FakeRankingCtl.SAVE_RANK_INTERVAL) > (float)this.ChangeCount)
             {
-                float num4 = UnityEngine.Random.Range(FakeRankingCtl.RankRate31, FakeRankingCtl.RankRate32) * (float)sc;
-                int num5 = Mathf.FloorToInt(num4);
-                this.TargetVal = Mathf.Max(this.TargetVal, num5);
+                int newTarget = Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate31, FakeRankingCtl.RankRate32) * (float)sc);
+                this.TargetVal = Mathf.Max(this.TargetVal, newTarget);
                 this.ChangeCount = (int)(timeVal / (long)FakeRankingCtl.SAVE_RANK_INTERVAL);
             }
-            int num6 = Mathf.FloorToInt(((float)this.TargetVal - FakeRankingCtl.RankSourceRate2 * (float)sc) * Mathf.Min(FakeRankingCtl.RankTimeRate, FakeRankingCtl.RankTimeRate * (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + FakeRankingCtl.RankSourceRate2 * (float)sc);
-            num6 += UnityEngine.Random.Range(0, 1000);
-            this.CurVal = Mathf.Max(this.CurVal, num6);
+            int newCur = Mathf.FloorToInt(((float)this.TargetVal - FakeRankingCtl.RankSourceRate2 * (float)sc) * Mathf.Min(FakeRankingCtl.RankTimeRate, FakeRankingCtl.RankTimeRate * (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + FakeRankingCtl.RankSourceRate2 * (float)sc);
+            newCur += UnityEngine.Random.Range(0, 1000);
+            this.CurVal = Mathf.Max(this.CurVal, newCur);
         }
     }
     /// <summary>
