@@ -175,7 +175,7 @@ public class FakeRankingCtl : MonoBehaviour
                 this.mRewardIndex = -1;
                 // With LastAwardTime at 0 this snaps to the most recent multiple of
                 // AWARD_INTERVAL. For example, at tick 1234 with an interval of 300 it gives 1200.
-                this.mLastAwardTime = TimeTools.GetCurSystemTimeTicks() - (TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime) % (long)FakeRankingCtl.AWARD_INTERVAL;
+                this.mLastAwardTime = TimeTools.GetCurSystemTimeTicks() - (TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime) % FakeRankingCtl.AWARD_INTERVAL;
                 PlayerPrefs.SetString("LastAwardTime", this.mLastAwardTime.ToString());
             }
         }
@@ -187,7 +187,7 @@ public class FakeRankingCtl : MonoBehaviour
     /// </summary>
     public bool StopRankTest()
     {
-        long passedSteps = (TimeTools.GetCurSystemTimeTicks() - this.mLastStopRankTime) / (long)FakeRankingCtl.STOP_RANK_INTERVAL;
+        long passedSteps = (TimeTools.GetCurSystemTimeTicks() - this.mLastStopRankTime) / FakeRankingCtl.STOP_RANK_INTERVAL;
         if (passedSteps > 0L)
         {
             int maxStopped = FakeRankingCtl.AWARD_INTERVAL / FakeRankingCtl.STOP_RANK_INTERVAL;
@@ -214,10 +214,10 @@ public class FakeRankingCtl : MonoBehaviour
                     {
                         // A rival is frozen at the value it had at its own stop time in the round,
                         // not at the time of this call.
-                        this.mRankValList[index].StopRank(this.mLastStopRankTime + (long)FakeRankingCtl.STOP_RANK_INTERVAL - this.mLastAwardTime, (this.mRankValList[index].Type != 1) ? this.PlayerData.BestScores : this.mLastTimeScores);
+                        this.mRankValList[index].StopRank(this.mLastStopRankTime + FakeRankingCtl.STOP_RANK_INTERVAL - this.mLastAwardTime, (this.mRankValList[index].Type != 1) ? this.PlayerData.BestScores : this.mLastTimeScores);
                         // The time only moves forward when a rival is stopped, so missed steps are
                         // caught up on the next call.
-                        this.mLastStopRankTime += (long)FakeRankingCtl.STOP_RANK_INTERVAL;
+                        this.mLastStopRankTime += FakeRankingCtl.STOP_RANK_INTERVAL;
                         break;
                     }
                 }
@@ -261,8 +261,8 @@ public class FakeRankingCtl : MonoBehaviour
                 // Rows 0 to 9 are Type 1, rows 10 to 15 Type 2, and the rest Type 3.
                 if (i < 10)
                 {
-                    float unusedScore = UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)FakeRankingCtl.BEGIN_SCORES;
-                    list.Add(new RankData(aIName[i], Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)FakeRankingCtl.BEGIN_SCORES), 1));
+                    float unusedScore = UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * FakeRankingCtl.BEGIN_SCORES;
+                    list.Add(new RankData(aIName[i], Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * FakeRankingCtl.BEGIN_SCORES), 1));
                 }
                 else if (i < 16)
                 {
@@ -295,7 +295,7 @@ public class FakeRankingCtl : MonoBehaviour
             }
         }
         // Gives the ticks that have passed in the current round.
-        long passedTime = (long)FakeRankingCtl.AWARD_INTERVAL - this.GetCurAwardTime();
+        long passedTime = FakeRankingCtl.AWARD_INTERVAL - this.GetCurAwardTime();
         for (int k = 0; k < list.Count; k++)
         {
             list[k].UpdateCur(passedTime, (list[k].Type != 1) ? this.PlayerData.BestScores : this.mLastTimeScores);
@@ -331,7 +331,7 @@ public class FakeRankingCtl : MonoBehaviour
     /// </summary>
     public long GetCurAwardTime()
     {
-        return (long)FakeRankingCtl.AWARD_INTERVAL - ((TimeTools.GetCurSystemTimeTicks() - this.LastAwardTime) % (long)FakeRankingCtl.AWARD_INTERVAL + 1L);
+        return FakeRankingCtl.AWARD_INTERVAL - ((TimeTools.GetCurSystemTimeTicks() - this.LastAwardTime) % FakeRankingCtl.AWARD_INTERVAL + 1L);
     }
     /// <summary>
     /// Takes AI_NUM different names at random, removing each from the list it got back. The source
@@ -367,15 +367,15 @@ public class FakeRankingCtl : MonoBehaviour
     /// </summary>
     public bool FlashRankData(bool isForceFlash, bool isForceFlashFinish)
     {
-        if (!isForceFlash && TimeTools.GetCurSystemTimeTicks() - this.mLastFlashTime < (long)FakeRankingCtl.AWARD_FLASH_INTERVAL)
+        if (!isForceFlash && TimeTools.GetCurSystemTimeTicks() - this.mLastFlashTime < FakeRankingCtl.AWARD_FLASH_INTERVAL)
         {
             return false;
         }
         this.mLastFlashTime = TimeTools.GetCurSystemTimeTicks();
-        long passedTime = (long)FakeRankingCtl.AWARD_INTERVAL - this.GetCurAwardTime();
+        long passedTime = FakeRankingCtl.AWARD_INTERVAL - this.GetCurAwardTime();
         if (isForceFlashFinish)
         {
-            passedTime = (long)FakeRankingCtl.AWARD_INTERVAL;
+            passedTime = FakeRankingCtl.AWARD_INTERVAL;
         }
         if (this.mRewardIndex == -1)
         {
@@ -398,7 +398,7 @@ public class FakeRankingCtl : MonoBehaviour
     public bool PreCountRankReward()
     {
         // Uses the same one-tick-early limit as CountRankReward.
-        return TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime >= (long)FakeRankingCtl.AWARD_INTERVAL - 1L;
+        return TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime >= FakeRankingCtl.AWARD_INTERVAL - 1L;
     }
     /// <summary>
     /// Ends the round. It sets the reward rank, moves the round start forward and carries the
@@ -406,7 +406,7 @@ public class FakeRankingCtl : MonoBehaviour
     /// </summary>
     public bool CountRankReward(int preReward)
     {
-        if (TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime < (long)FakeRankingCtl.AWARD_INTERVAL - 1L)
+        if (TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime < FakeRankingCtl.AWARD_INTERVAL - 1L)
         {
             return false;
         }
@@ -420,7 +420,7 @@ public class FakeRankingCtl : MonoBehaviour
         }
         PlayerPrefs.SetInt("RewardIndex", this.mRewardIndex);
         // Moves the start to the latest round boundary, keeping any partial round.
-        this.mLastAwardTime = TimeTools.GetCurSystemTimeTicks() - (TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime + 1L) % (long)FakeRankingCtl.AWARD_INTERVAL;
+        this.mLastAwardTime = TimeTools.GetCurSystemTimeTicks() - (TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime + 1L) % FakeRankingCtl.AWARD_INTERVAL;
         PlayerPrefs.SetString("LastAwardTime", this.mLastAwardTime.ToString());
         for (int i = 0; i < this.mRankValList.Count; i++)
         {
@@ -459,21 +459,21 @@ public class FakeRankingCtl : MonoBehaviour
         {
             if (i < 10)
             {
-                float unusedScore = UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)this.mLastTimeScores;
-                this.mRankValList.Add(new RankData(aIName[i], Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * (float)this.mLastTimeScores), 1));
+                float unusedScore = UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * this.mLastTimeScores;
+                this.mRankValList.Add(new RankData(aIName[i], Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate11, FakeRankingCtl.RankRate12) * this.mLastTimeScores), 1));
                 // Each rival starts partway in, at half a flash interval, so the first view is not
                 // all at the low value.
-                this.mRankValList[i].UpdateCur((long)(FakeRankingCtl.AWARD_FLASH_INTERVAL / 2), this.mLastTimeScores);
+                this.mRankValList[i].UpdateCur(FakeRankingCtl.AWARD_FLASH_INTERVAL / 2, this.mLastTimeScores);
             }
             else if (i < 16)
             {
                 this.mRankValList.Add(new RankData(aIName[i], this.PlayerData.BestScores, 2));
-                this.mRankValList[i].UpdateCur((long)(FakeRankingCtl.AWARD_FLASH_INTERVAL / 2), this.PlayerData.BestScores);
+                this.mRankValList[i].UpdateCur(FakeRankingCtl.AWARD_FLASH_INTERVAL / 2, this.PlayerData.BestScores);
             }
             else
             {
                 this.mRankValList.Add(new RankData(aIName[i], this.PlayerData.BestScores, 3));
-                this.mRankValList[i].UpdateCur((long)(FakeRankingCtl.AWARD_FLASH_INTERVAL / 2), this.PlayerData.BestScores);
+                this.mRankValList[i].UpdateCur(FakeRankingCtl.AWARD_FLASH_INTERVAL / 2, this.PlayerData.BestScores);
             }
         }
         this.mRankValList.Add(new RankData(this.PlayerName, this.PlayerData.BestScores, 0));
@@ -486,7 +486,7 @@ public class FakeRankingCtl : MonoBehaviour
     {
         this.mRewardIndex = -1;
         PlayerPrefs.SetInt("RewardIndex", this.mRewardIndex);
-        this.mLastAwardTime = TimeTools.GetCurSystemTimeTicks() - (TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime + 1L) % (long)FakeRankingCtl.AWARD_INTERVAL;
+        this.mLastAwardTime = TimeTools.GetCurSystemTimeTicks() - (TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime + 1L) % FakeRankingCtl.AWARD_INTERVAL;
         PlayerPrefs.SetString("LastAwardTime", this.mLastAwardTime.ToString());
         this.mLastStopRankTime = this.mLastAwardTime;
         PlayerPrefs.SetString("LastStopRankTime", this.mLastStopRankTime.ToString());
@@ -497,7 +497,7 @@ public class FakeRankingCtl : MonoBehaviour
     /// </summary>
     public void UpdatePlayerScores(int val)
     {
-        if (this.mRewardIndex != -1 || TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime >= (long)FakeRankingCtl.AWARD_INTERVAL - 1L)
+        if (this.mRewardIndex != -1 || TimeTools.GetCurSystemTimeTicks() - this.mLastAwardTime >= FakeRankingCtl.AWARD_INTERVAL - 1L)
         {
             return;
         }

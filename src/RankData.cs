@@ -71,7 +71,7 @@ public class RankData
             {
                 // Moves in a straight line from 20% of the base score up to TargetVal over one
                 // round.
-                this.CurVal = Mathf.FloorToInt(((float)this.TargetVal - 0.2f * (float)sc) * Mathf.Min(1f, (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + 0.2f * (float)sc);
+                this.CurVal = Mathf.FloorToInt((this.TargetVal - 0.2f * sc) * Mathf.Min(1f, (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + 0.2f * sc);
             }
         }
         else if (this.Type == 2)
@@ -80,13 +80,13 @@ public class RankData
             {
                 // A new target is drawn once every SAVE_RANK_INTERVAL; it only rises and is never
                 // lowered.
-                if ((float)(timeVal / (long)FakeRankingCtl.SAVE_RANK_INTERVAL) > (float)this.ChangeCount)
+                if ((float)(timeVal / FakeRankingCtl.SAVE_RANK_INTERVAL) > (float)this.ChangeCount)
                 {
-                    int newTarget = Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate21, FakeRankingCtl.RankRate22) * (float)sc);
+                    int newTarget = Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate21, FakeRankingCtl.RankRate22) * sc);
                     this.TargetVal = Mathf.Max(this.TargetVal, newTarget);
-                    this.ChangeCount = (int)(timeVal / (long)FakeRankingCtl.SAVE_RANK_INTERVAL);
+                    this.ChangeCount = (int)(timeVal / FakeRankingCtl.SAVE_RANK_INTERVAL);
                 }
-                int newCur = Mathf.FloorToInt(((float)this.TargetVal - FakeRankingCtl.RankSourceRate1 * (float)sc) * Mathf.Min(FakeRankingCtl.RankTimeRate, FakeRankingCtl.RankTimeRate * (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + FakeRankingCtl.RankSourceRate1 * (float)sc);
+                int newCur = Mathf.FloorToInt((this.TargetVal - FakeRankingCtl.RankSourceRate1 * sc) * Mathf.Min(FakeRankingCtl.RankTimeRate, FakeRankingCtl.RankTimeRate * (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + FakeRankingCtl.RankSourceRate1 * sc);
                 // Adds up to 999 random points. The max with the old value means the shown score
                 // never goes down.
                 newCur += UnityEngine.Random.Range(0, 1000);
@@ -95,13 +95,13 @@ public class RankData
         }
         else if (this.Type == 3 && !this.IsStop)
         {
-            if ((float)(timeVal / (long)FakeRankingCtl.SAVE_RANK_INTERVAL) > (float)this.ChangeCount)
+            if ((float)(timeVal / FakeRankingCtl.SAVE_RANK_INTERVAL) > (float)this.ChangeCount)
             {
-                int newTarget = Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate31, FakeRankingCtl.RankRate32) * (float)sc);
+                int newTarget = Mathf.FloorToInt(UnityEngine.Random.Range(FakeRankingCtl.RankRate31, FakeRankingCtl.RankRate32) * sc);
                 this.TargetVal = Mathf.Max(this.TargetVal, newTarget);
-                this.ChangeCount = (int)(timeVal / (long)FakeRankingCtl.SAVE_RANK_INTERVAL);
+                this.ChangeCount = (int)(timeVal / FakeRankingCtl.SAVE_RANK_INTERVAL);
             }
-            int newCur = Mathf.FloorToInt(((float)this.TargetVal - FakeRankingCtl.RankSourceRate2 * (float)sc) * Mathf.Min(FakeRankingCtl.RankTimeRate, FakeRankingCtl.RankTimeRate * (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + FakeRankingCtl.RankSourceRate2 * (float)sc);
+            int newCur = Mathf.FloorToInt((this.TargetVal - FakeRankingCtl.RankSourceRate2 * sc) * Mathf.Min(FakeRankingCtl.RankTimeRate, FakeRankingCtl.RankTimeRate * (float)timeVal / (float)FakeRankingCtl.AWARD_INTERVAL) + FakeRankingCtl.RankSourceRate2 * sc);
             newCur += UnityEngine.Random.Range(0, 1000);
             this.CurVal = Mathf.Max(this.CurVal, newCur);
         }
