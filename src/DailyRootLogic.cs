@@ -281,16 +281,16 @@ public class DailyRootLogic : UIBase<DailyRootLogic>{
 					if(targetId != -1){
 						GetRewardLogic.Instance.Reset (addType, targetId, false, () => {
 							UIManager.Instance.ShowUI (UIInfo.GetRewardRoot, (bool isExit2, object param2) => {
-								int ballId2 = -1;
+								int secondId = -1;
 								// The second reward picks its kind from the same 2500 split used
 								// for addType.
 								if(targetId < 2500){
-									ballId2 = PlayerData.GetRandomBall400Id();
+									secondId = PlayerData.GetRandomBall400Id();
 								}else{
-									ballId2 = PlayerData.GetRandomBlock400Id();
+									secondId = PlayerData.GetRandomBlock400Id();
 								}
-								if(ballId2 != -1){
-									GetRewardLogic.Instance.Reset (addType, ballId2, false, () => {
+								if(secondId != -1){
+									GetRewardLogic.Instance.Reset (addType, secondId, false, () => {
 										UIManager.Instance.CloseUI(UIInfo.DailyRoot);
 										CamMoveEffect.Instance.SetCamIn ();
 										UIManager.Instance.ShowUI (UIInfo.MainRoot, (bool resultBool3, object parm3) => {
@@ -321,14 +321,14 @@ public class DailyRootLogic : UIBase<DailyRootLogic>{
 					if(randomId != -1){
 						GetRewardLogic.Instance.Reset (addType, randomId, false, () => {
 							UIManager.Instance.ShowUI (UIInfo.GetRewardRoot, (bool isExit2, object param2) => {
-								int ballId2 = -1;
+								int secondId = -1;
 								if(addType == SHOP_TYPE.BALL){
-									ballId2 = PlayerData.GetRandomBall400Id();
+									secondId = PlayerData.GetRandomBall400Id();
 								}else{
-									ballId2 = PlayerData.GetRandomBlock400Id();
+									secondId = PlayerData.GetRandomBlock400Id();
 								}
-								if(ballId2 != -1){
-									GetRewardLogic.Instance.Reset (addType, ballId2, false, () => {
+								if(secondId != -1){
+									GetRewardLogic.Instance.Reset (addType, secondId, false, () => {
 										UIManager.Instance.CloseUI(UIInfo.DailyRoot);
 										CamMoveEffect.Instance.SetCamIn ();
 										UIManager.Instance.ShowUI (UIInfo.MainRoot, (bool resultBool3, object parm3) => {

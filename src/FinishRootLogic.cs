@@ -226,10 +226,10 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 		Platform.flurryLogEventMap (308, PlayerData.BallId.ToString());
 		Platform.flurryLogEventMap (309, PlayerData.BlockId.ToString());
 
-		// Rows animate one at a time from row 0; tempVal is later reused to hold the offered item
-		// id.
+		// Rows animate one at a time from row 0; offerItemId is set again once every row has
+		// finished.
 		lineIndex = 0;
-		tempVal = -1;
+		offerItemId = -1;
 		nextAction = null;
 		if (GameManager.CurGameType == GAME_TYPE.LEVEL) {
 			if (isLevelFinish) {
@@ -244,20 +244,20 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 
 		OnShowAction (false, null);
 		// Restarts the 0.5 s pause Update waits for before it animates anything.
-		del = 0f;
+		delayTime = 0f;
 	}
 
 	private int lineIndex = 0;
 
-	private int tempVal = -1;
+	private int offerItemId = -1;
 
-	private float del = 0;
+	private float delayTime = 0;
 
 	void Update ()
 	{
 		// Each time the screen is reset, nothing moves during the first half second.
-		if (del < 0.5f) {
-			del += Time.deltaTime;
+		if (delayTime < 0.5f) {
+			delayTime += Time.deltaTime;
 			return;
 		}
 
@@ -276,9 +276,9 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 				// A factor of 2 makes each row's animation take about half a second.
 				updateTime += Time.deltaTime * 2f;
 				sb.Length = 0;
-				float tempVal = Mathf.Lerp (preTaskVal[lineIndex], curTaskVal[lineIndex], updateTime);
-				ValSlider [lineIndex].value = tempVal / CurTaskData[lineIndex].Param;
-				TaskValLabel [lineIndex].text = sb.AppendFormat ("{0}/{1}", Mathf.FloorToInt (tempVal), CurTaskData[lineIndex].Param).ToString ();
+				float shownVal = Mathf.Lerp (preTaskVal[lineIndex], curTaskVal[lineIndex], updateTime);
+				ValSlider [lineIndex].value = shownVal / CurTaskData[lineIndex].Param;
+				TaskValLabel [lineIndex].text = sb.AppendFormat ("{0}/{1}", Mathf.FloorToInt (shownVal), CurTaskData[lineIndex].Param).ToString ();
 
 				// The score count-up and the level slider are driven only while the first row
 				// animates.
@@ -338,14 +338,14 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 
 
 			// Saves the task progress once, after every row has finished.
-			int index =	PlayerData.SetTaskVal (CurTaskData, curTaskVal);
+			int taskGold =	PlayerData.SetTaskVal (CurTaskData, curTaskVal);
 
 
 
 
 			lockBtnFlag = false;
 
-			tempVal=index;
+			offerItemId=taskGold;
 
 			int randval = UnityEngine.Random.Range(0,100);
 
@@ -410,7 +410,7 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 					{
 						PlayerData.ShowMainMenuAction=ShowBuyItemAction;
 					}
-					tempVal=id;
+					offerItemId=id;
 		
 				}
 			}
@@ -427,7 +427,7 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 
 	public void ShowBuyItemAction ()
 	{
-		int id = tempVal;
+		int id = offerItemId;
 
 		// Id bands set the price: below 500 costs 400 and 500–999 costs 200 (balls); 1000–1499
 		// costs 400 and the rest 200 (blocks). The offer is dropped only when the player can't

@@ -20,14 +20,14 @@ public class QuestLineLogic : MonoBehaviour
     PlayerDataManager PlayerData;
     IntObjFunc onClickFinish;
 
-    public void Reset(TaskData d, PlayerDataManager playerData, IntObjFunc func)
+    public void Reset(TaskData taskData, PlayerDataManager playerData, IntObjFunc func)
     {
-        TaskInfoLabel.text = d.Text;
+        TaskInfoLabel.text = taskData.Text;
         PlayerData = playerData;
-        mCurTaskData = d;
+        mCurTaskData = taskData;
         onClickFinish = func;
-        int cur = playerData.DailyTaskValDic[d.ID];
-        int param = d.Param;
+        int cur = playerData.DailyTaskValDic[taskData.ID];
+        int param = taskData.Param;
         TaskParamLabel.text = string.Format("{0}/{1}", cur, param);
         ScoresLabel.text = mCurTaskData.Reward.ToString();
         ScoresLabel2.text = mCurTaskData.Reward.ToString();
