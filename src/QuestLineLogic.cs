@@ -57,8 +57,7 @@ public class QuestLineLogic : MonoBehaviour
             {
                 // Fraction of the goal, e.g. 3/10 gives 0.3; a Param of zero never gets here
                 // because cur >= 0.
-                float per = (float)cur / (float)param;
-                TaskPercentSlider.value = per;
+                TaskPercentSlider.value = (float)cur / (float)param;
                 NotFinishRoot.SetActive(true);
                 FinishRoot.SetActive(false);
                 FullObj.SetActive(false);
