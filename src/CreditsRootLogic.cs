@@ -29,7 +29,7 @@ public class CreditsRootLogic : UIBase<CreditsRootLogic>
     /// <summary>
     /// Matches the ShowUI callback signature; both arguments are ignored.
     /// </summary>
-    void OpenSettingDelegate (bool TweenIsNew, object obj)
+    void OpenSettingDelegate (bool isSuccess, object userData)
     {
         SingletonUnity<SettingRoot>.Instance.Reset();
     }

@@ -50,12 +50,12 @@ public class FlyCoinLogic : UIBase<FlyCoinLogic> {
 		}
 		EnableCoinList.Add(curPic);
 
-		Vector3 temppos = mainCam.WorldToViewportPoint (worldPos);
-		Vector3 dist = new Vector3 (temppos.x * ratio, temppos.y * 800f, 0);
+		Vector3 viewportPos = mainCam.WorldToViewportPoint (worldPos);
+		Vector3 localPos = new Vector3 (viewportPos.x * ratio, viewportPos.y * 800f, 0);
 
 		curPic.gameObject.SetActive (true);
 
-		curPic.transform.localPosition = dist;
+		curPic.transform.localPosition = localPos;
 
 		Sequence dotSeq = DOTween.Sequence ();
 		dotSeq.Append (curPic.transform.DOMove (MoveTargetPos.position, 0.8f).SetEase (Ease.InOutCubic));

@@ -52,7 +52,7 @@ public class PauseRootLogic : UIBase<PauseRootLogic>
             SingletonUnity<UIManager>.Instance.ShowUI(UIInfo.TutorialRoot, (flag, obj) =>
             {
                 SingletonUnity<TutorialRootLogic>.Instance.Reset(()=> {
-                    SingletonUnity<UIManager>.Instance.ShowUI(UIInfo.GameRoot, (flag1, obj1) =>
+                    SingletonUnity<UIManager>.Instance.ShowUI(UIInfo.GameRoot, (isSuccess, userData) =>
                     {
                         SingletonUnity<GameRootLogic>.Instance.ResumeReset();
                     });

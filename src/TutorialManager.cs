@@ -65,20 +65,20 @@ public class TutorialManager {
       float timeSpan = Time.deltaTime * 2;
 
       // Built once and reused. It reads mCurStep when the timer fires, not when it was scheduled.
-      if(ie == null)
+      if(mDelayedMoveNext == null)
       {
-        ie = delegate {
+        mDelayedMoveNext = delegate {
           TutorialUIRootLogic.CloseWindow();
           ShowTutorial(mTutorialStepDic[mCurStep]);
         };
       }
 
-      vp_Timer.In(timeSpan, ie);
+      vp_Timer.In(timeSpan, mDelayedMoveNext);
     }
 
   }
 
-  private static vp_Timer.Callback ie;
+  private static vp_Timer.Callback mDelayedMoveNext;
 
 
   public static void CloseTutorial()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TutorialRootLogic : UIBase<TutorialRootLogic>
 {
-	private GameDefine.NoParamFunc OnClose;
+	private GameDefine.NoParamFunc onCloseCallback;
 
 	public UIEventListener Listener;
 
@@ -16,7 +16,7 @@ public class TutorialRootLogic : UIBase<TutorialRootLogic>
 	public void Reset (GameDefine.NoParamFunc onClose)
 	{
 		OnShowAction();
-		OnClose = onClose;
+		onCloseCallback = onClose;
 
 		enable = true;
 	}
@@ -31,9 +31,9 @@ public class TutorialRootLogic : UIBase<TutorialRootLogic>
 
 			CloseUI(UIInfo.TutorialRoot, ()=>
 			{
-				if(OnClose != null)
+				if(onCloseCallback != null)
 				{
-					OnClose();
+					onCloseCallback();
 				}
 			});
 		}
