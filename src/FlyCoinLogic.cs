@@ -88,11 +88,9 @@ public class FlyCoinLogic : UIBase<FlyCoinLogic> {
 			}
 			EnableCoinList.Add (curPic);
 
-			Vector3 temppos = ScreenPos;
-
 			curPic.gameObject.SetActive (true);
 
-			curPic.transform.position = temppos;
+			curPic.transform.position = ScreenPos;
 
 			Sequence dotSeq = DOTween.Sequence ();
 			dotSeq.Append (curPic.transform.DOMove ( curPic.transform.position + new Vector3 ( Random.Range(-0.2f,0.2f),  Random.Range(-0.2f,0.2f), 0),0.2f).SetEase (Ease.InOutCubic));
