@@ -51,43 +51,43 @@ public class SelfLineRender : MonoBehaviour
         int count = this.PosList.Count;
         for (int i = 0; i < count; i++)
         {
-            float num = 0f;
+            float percent = 0f;
             if (i != 0)
             {
                 if (i == count - 1)
                 {
-                    num = 1f;
+                    percent = 1f;
                 }
                 else
                 {
                     // The middle points use i/(count-1); with 5 points the values run 0, 0.25,
                     // 0.5, 0.75, 1.
-                    num = Mathf.Clamp01((float)i / (float)(count - 1));
+                    percent = Mathf.Clamp01((float)i / (float)(count - 1));
                 }
             }
             // The ribbon always spreads along world X, whatever the direction of the path.
             Vector3 right = Vector3.right;
-            float num2 = Mathf.Lerp(this.StartWidth, this.EndWidth, num) / 2f;
-            this.vertices[i * 2] = this.localSpaceTransform.MultiplyPoint(this.PosList[i] - right * num2);
-            this.vertices[i * 2 + 1] = this.localSpaceTransform.MultiplyPoint(this.PosList[i] + right * num2);
-            this.uv[i * 2] = new Vector2(num, 0f);
-            this.uv[i * 2 + 1] = new Vector2(num, 1f);
+            float halfWidth = Mathf.Lerp(this.StartWidth, this.EndWidth, percent) / 2f;
+            this.vertices[i * 2] = this.localSpaceTransform.MultiplyPoint(this.PosList[i] - right * halfWidth);
+            this.vertices[i * 2 + 1] = this.localSpaceTransform.MultiplyPoint(this.PosList[i] + right * halfWidth);
+            this.uv[i * 2] = new Vector2(percent, 0f);
+            this.uv[i * 2 + 1] = new Vector2(percent, 1f);
         }
         // Two triangles per segment between neighbouring points; 5 points give 4 segments and 24
         // indices.
-        int[] array = new int[(count - 1) * 2 * 3];
-        for (int j = 0; j < array.Length / 6; j++)
+        int[] triangles = new int[(count - 1) * 2 * 3];
+        for (int j = 0; j < triangles.Length / 6; j++)
         {
-            array[j * 6] = j * 2;
-            array[j * 6 + 1] = j * 2 + 1;
-            array[j * 6 + 2] = j * 2 + 2;
-            array[j * 6 + 3] = j * 2 + 2;
-            array[j * 6 + 4] = j * 2 + 1;
-            array[j * 6 + 5] = j * 2 + 3;
+            triangles[j * 6] = j * 2;
+            triangles[j * 6 + 1] = j * 2 + 1;
+            triangles[j * 6 + 2] = j * 2 + 2;
+            triangles[j * 6 + 3] = j * 2 + 2;
+            triangles[j * 6 + 4] = j * 2 + 1;
+            triangles[j * 6 + 5] = j * 2 + 3;
         }
         this.mesh.vertices = this.vertices;
         this.mesh.colors = null;
         this.mesh.uv = this.uv;
-        this.mesh.triangles = array;
+        this.mesh.triangles = triangles;
     }
 }

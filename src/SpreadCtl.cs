@@ -8,7 +8,7 @@ public class SpreadCtl : MonoBehaviour
     public float TargetSize;
     private Material mat;
     private float timeCount;
-    private bool flag;
+    private bool isSpreading;
     private float percent;
     private void Start()
     {
@@ -29,15 +29,15 @@ public class SpreadCtl : MonoBehaviour
     public void Spread(Vector3 pos)
     {
         // The ripple centre goes to the shader in this object's local space.
-        Vector3 vector = base.transform.InverseTransformPoint(pos);
-        this.mat.SetVector("_BeginPos", new Vector4(vector.x, vector.y, vector.z, 0f));
+        Vector3 localPos = base.transform.InverseTransformPoint(pos);
+        this.mat.SetVector("_BeginPos", new Vector4(localPos.x, localPos.y, localPos.z, 0f));
         this.mat.SetFloat("_Radius", 0f);
         this.timeCount = 0f;
-        this.flag = true;
+        this.isSpreading = true;
     }
     private void Update()
     {
-        if (this.flag)
+        if (this.isSpreading)
         {
             this.timeCount += Time.deltaTime;
             // A SpreadTime of zero makes this division infinite.
@@ -47,7 +47,7 @@ public class SpreadCtl : MonoBehaviour
             // past TargetSize.
             if (this.timeCount > this.SpreadTime)
             {
-                this.flag = false;
+                this.isSpreading = false;
             }
         }
     }

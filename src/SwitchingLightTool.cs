@@ -66,11 +66,11 @@ public class SwitchingLightTool : MonoBehaviour
         // Each light takes the next one's position, and the first position wraps to the last. For
         // example, A,B,C ends at B,C,A. Needs at least one child.
         Vector3 First = LightObj[0].position;
-        int Number = LightObj.Count - 1;
-        for (int i = 0; i < Number; i++)
+        int lastIndex = LightObj.Count - 1;
+        for (int i = 0; i < lastIndex; i++)
         {
             LightObj[i].position = LightObj[i + 1].position;
         }
-        LightObj[Number].position = First;
+        LightObj[lastIndex].position = First;
     }
 }
