@@ -15,7 +15,7 @@ public class Testtt : MonoBehaviour
     }
     private void Update()
     {
-        this.phaseVal += Time.deltaTime * (float)this.dir;
+        this.phaseVal += Time.deltaTime * this.dir;
         // The value can pass the bound for one frame before it turns back.
         if (this.phaseVal > 1f || this.phaseVal < 0f)
         {
