@@ -19,8 +19,7 @@ public class ResourcesManager{
 				return resObj;
 			}
 			
-			Object instance = GameObject.Instantiate(resObj);
-			return instance;
+			return GameObject.Instantiate(resObj);
 			
 		}
 
@@ -29,15 +28,11 @@ public class ResourcesManager{
 	
 	public static Object Load(string path)
 	{
-		Object resObj = null;
-		resObj = Resources.Load(path);
-		return resObj;
+		return Resources.Load(path);
 	}
 	
 	public static Object LoadAnimation(string path)
 	{
-		Object resObj = null;
-		resObj = Resources.Load(path);
-		return resObj;
+		return Resources.Load(path);
 	}
 }
