@@ -7,8 +7,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 2 (mode switch), 4 (pause), 11 (free gift), 15 (settings, credits) and 16 (exit and rate
-/// prompts), played from the host.
+/// The mode switch, pause, the free gift, settings and credits, and the exit and rate prompts,
+/// played from the host.
 /// </summary>
 public class MenuTests
 {
@@ -49,7 +49,7 @@ public class MenuTests
 		return string.Join("\n", parts.SelectMany(p => p as string[] ?? new[] { (string)p }));
 	}
 
-	// ---- Job 2: level or endless ----
+	// ---- level or endless ----
 
 	[Fact]
 	public void TheModeSwitchIsSavedAndAnEndlessRoundHasNoLevelBar()
@@ -69,7 +69,7 @@ public class MenuTests
 		Assert.Equal("1", game.Pref("GameType"));
 	}
 
-	// ---- Job 4: pause ----
+	// ---- pause ----
 
 	[Fact]
 	public void PauseStopsTimeAndMusicAndTheBackKeyResumesThroughTheTutorialTap()
@@ -143,7 +143,7 @@ public class MenuTests
 		Assert.Contains("state: MENU  player: (0.00, 0.00, 0.00)", screens[3]);
 	}
 
-	// ---- Job 11: free gift ----
+	// ---- free gift ----
 
 	[Fact]
 	public void TheFreeGiftGivesFiftyGoldThenWaitsForItsCooldown()
@@ -205,7 +205,7 @@ public class MenuTests
 		Assert.Equal("0", game.Pref("FreeGiftDayCount"));
 	}
 
-	// ---- Job 15: settings and credits ----
+	// ---- settings and credits ----
 
 	[Fact]
 	public void SettingsSwitchesAreShownSavedAndKeptAndCreditsLeadBackToSettings()
@@ -266,7 +266,7 @@ public class MenuTests
 		Assert.DoesNotContain("notification", off);
 	}
 
-	// ---- Job 16: exit and rate prompts ----
+	// ---- exit and rate prompts ----
 
 	[Fact]
 	public void TheBackKeyOnTheMenuAsksToExitAndYesQuits()

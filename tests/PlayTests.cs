@@ -11,8 +11,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 3 (play a round), 5 (lose), 6 (win a level), 7 (finish screen) and 18 (scene components),
-/// played from the host.
+/// Playing a round, losing, winning a level, the finish screen and the scene components, played
+/// from the host.
 /// </summary>
 public class PlayTests
 {
@@ -226,7 +226,7 @@ public class PlayTests
 		return float.Parse(Regex.Match(screen, @"player: \([-0-9.]+, [-0-9.]+, ([-0-9.]+)\)").Groups[1].Value, CultureInfo.InvariantCulture);
 	}
 
-	// ---- job 3: play a round ----
+	// ---- play a round ----
 
 	[Fact]
 	public void ARoundLandsOnBoardsAndCountsScoreGoldCombosTrampolinesBoostersAndDistance()
@@ -250,7 +250,7 @@ public class PlayTests
 		Assert.Contains(x, v => v != 0f);
 	}
 
-	// ---- job 5: lose ----
+	// ---- lose ----
 
 	[Fact]
 	public void LosingAfterZ240OffersTheVideoReviveElseTheFinishScreen()
@@ -300,7 +300,7 @@ public class PlayTests
 		Assert.DoesNotContain("[Continue]", low[0]);
 	}
 
-	// ---- job 6: win a level ----
+	// ---- win a level ----
 
 	[Fact]
 	public void WinningLevelOnePassesItAndGivesItsRewardOnTheNextMenu()
@@ -341,7 +341,7 @@ public class PlayTests
 		Assert.Contains("\"NEW BALL!\"", Screens(Saved("\"Level\":4,\"PassLevel\":1").Play("wait 1", "screen"))[0]);
 	}
 
-	// ---- job 7: finish screen ----
+	// ---- finish screen ----
 
 	[Fact]
 	public void TheFinishScreenShowsScoreRecordTasksAndCoinsThenGoesBackToTheMenu()
@@ -378,7 +378,7 @@ public class PlayTests
 		Assert.Contains("[MainRoot]", s[1]);
 	}
 
-	// ---- job 18: scene components ----
+	// ---- scene components ----
 
 	[Fact]
 	public void SceneComponentsRunWhereTheyAreAttached()

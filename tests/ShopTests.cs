@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 (reward screen), 9 (shop) and 10 (lottery), played from the host.
+/// The reward screen, the shop and the lottery, played from the host.
 /// </summary>
 public class ShopTests
 {
