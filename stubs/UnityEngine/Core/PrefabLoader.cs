@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: builds a prefab asset from the team's prefab JSON (objects, components, field values, placeholders).
+// Stand-in for the Unity engine: builds a prefab asset from its JSON description (objects, components, field values, placeholders).
 using System;
 using System.Collections;
 using System.Collections.Generic;
