@@ -484,7 +484,7 @@ public class LotteryRootLogic : UIBase<LotteryRootLogic>
         LOTTERY_ITEM_TYPE targetType = GetRandomType();
         PlayerData.SetLotteryCount(PlayerData.LotteryCount + 1);
         int targetObj = 0;
-        // Same item-to-slot mapping as in OnClickAdsBtn's spin. It must stay in step with the
+        // Same item-to-slot mapping as in OnVideoClosed's spin. It must stay in step with the
         // picture list in Reset.
         if (targetType == LOTTERY_ITEM_TYPE.BALL_200)
         {
