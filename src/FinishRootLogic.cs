@@ -132,7 +132,7 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 		} else {
 			// Endless mode only: the best score is updated here, before the labels read
 			// PlayerData.BestScores.
-			PlayerData.AddTempTaskVal (TASK_VAL_TYPE.COINS, 1);
+			PlayerData.AddTempTaskVal (TASK_VAL_TYPE.ENDLESS_ROUNDS, 1);
 			mIsNewRecord = PlayerData.SetBestScores (FinalScores);
 			LevelRoot.SetActive (false);
 			EndlessRoot.SetActive (true);
@@ -162,7 +162,7 @@ public class FinishRootLogic : UIBase<FinishRootLogic>
 		}
 		// Temp task values must be added before the loop below, which reads TaskValList to compute
 		// each task's target.
-		PlayerData.AddTempTaskVal (TASK_VAL_TYPE.MONEY, FinalScores);
+		PlayerData.AddTempTaskVal (TASK_VAL_TYPE.SCORES, FinalScores);
 
 		// Copied so the list used by Update stays fixed even if PlayerData.TaskDataList changes
 		// while the screen animates.

@@ -7,7 +7,7 @@
 public class TASK_VAL_TYPE
 {
     //endless rounds played
-    public const int COINS = 1;
+    public const int ENDLESS_ROUNDS = 1;
     //scores of the round
-    public const int MONEY = 6;
+    public const int SCORES = 6;
 }
