@@ -90,7 +90,7 @@ public class MainRootLogic : UIBase<MainRootLogic>
                 PlayerData.FreeGiftTime = TimeTools.GetCurSystemTimeTicks();
                 // Day index is whole seconds divided by 86400, e.g. 172800 gives day 2; this
                 // assumes the ticks are seconds.
-                PlayerData.FreeGiftDay = (int)(PlayerData.FreeGiftTime / 86400L);
+                PlayerData.FreeGiftDay = (int)(PlayerData.FreeGiftTime / TimeTools.DAY);
                 PlayerData.FreeGiftDayCount = 0;
                 mGiftTime = SingletonUnity<ConfigItem>.Instance.GetFreeGiftTime(PlayerData.FreeGiftDayCount);
             }
@@ -394,9 +394,9 @@ public class MainRootLogic : UIBase<MainRootLogic>
                 }, true, false, 3, false);
             });
             PlayerData.FreeGiftTime = TimeTools.GetCurSystemTimeTicks();
-            if (PlayerData.FreeGiftTime / 86400L != PlayerData.FreeGiftDay)
+            if (PlayerData.FreeGiftTime / TimeTools.DAY != PlayerData.FreeGiftDay)
             {
-                PlayerData.FreeGiftDay = (int)(PlayerData.FreeGiftTime / 86400L);
+                PlayerData.FreeGiftDay = (int)(PlayerData.FreeGiftTime / TimeTools.DAY);
                 PlayerData.FreeGiftDayCount = 0;
             }
             else

@@ -432,7 +432,7 @@ public class PlayerDataManager {
         DailyTaskDayCount = PlayerPrefs.GetInt("DailyTaskDayCount");
         // Dividing the timestamp by 86400 turns it into a day index. Daily tasks persist only
         // while the saved index equals today's.
-        int curDay = (int)(TimeTools.GetCurSystemTimeTicks() / 86400);
+        int curDay = (int)(TimeTools.GetCurSystemTimeTicks() / TimeTools.DAY);
         if (DailyTaskDayCount == curDay)
         {
             // The flag string holds the three task ids plus DAILY_TASK_FINISH_ALL_ID, each
@@ -520,7 +520,7 @@ public class PlayerDataManager {
     /// </summary>
     public bool CheckDailyTask()
     {
-        int curDay = (int)(TimeTools.GetCurSystemTimeTicks() / 86400);
+        int curDay = (int)(TimeTools.GetCurSystemTimeTicks() / TimeTools.DAY);
         if (DailyTaskDayCount == curDay)
         {
             return false;
@@ -537,7 +537,7 @@ public class PlayerDataManager {
     /// </summary>
     public void FreshDailyTask()
     {
-        DailyTaskDayCount = (int)(TimeTools.GetCurSystemTimeTicks() / 86400);
+        DailyTaskDayCount = (int)(TimeTools.GetCurSystemTimeTicks() / TimeTools.DAY);
         PlayerPrefs.SetInt("DailyTaskDayCount", DailyTaskDayCount);
         DailyTaskFinishFlagDic.Clear();
         mDailyTaskValDic.Clear();

@@ -88,8 +88,8 @@ public class QuestRootLogic : UIBase<QuestRootLogic>
         long curTicks = TimeTools.GetCurSystemTimeTicks();
         // Seconds left until the tick count next reaches a multiple of 86400; e.g. 90000 % 86400 =
         // 3600 gives 82800 remaining. This only holds if GetCurSystemTimeTicks returns seconds.
-        long remainTime = curTicks % (60 * 60 * 24);
-        return (60 * 60 * 24) - remainTime;
+        long remainTime = curTicks % TimeTools.DAY;
+        return TimeTools.DAY - remainTime;
     }
     public void OnFinishTask(int addGold, GameObject obj) {
         // preGold is captured before adding, so the Lerp in Update counts up from the old total to

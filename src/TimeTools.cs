@@ -18,7 +18,7 @@ public class TimeTools
 	}
 
 	const long HOUR = 3600;
-	const long DAY = 3600 * 24;
+	public const long DAY = 3600 * 24;
 
 	//返回格式 时：分：秒
 	public static string GetHourMinSecTimeStr(long seconds)
